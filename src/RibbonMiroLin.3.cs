@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Microsoft.Office.Tools.Ribbon;
 using WinFormBDControl;
 using Excel = Microsoft.Office.Interop.Excel;
+using MiroLinPlugIn.Help;
 
 namespace MiroLin
 {

@@ -5,13 +5,13 @@ using Microsoft.Office.Interop.Excel;
 using Microsoft.Office.Tools.Ribbon;
 using Microsoft.Office.Interop.Excel;
 using System.Windows;
-using Microsoft.Office.Core;
 using System.Linq;
 using System.Data;
 using System.Drawing;
 using System.Reflection;
 using ExcelRange = Microsoft.Office.Interop.Excel.Range;
 using ExcelWorksheet = Microsoft.Office.Interop.Excel.Worksheet;
+using MiroLinPlugIn.Help;
 namespace MiroLin
 {
     public partial class RibbonMiroLin

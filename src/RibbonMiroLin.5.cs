@@ -6,9 +6,8 @@ namespace MiroLin
     using System.Linq;
     using Microsoft.Office.Tools.Ribbon;
     using System.Windows.Forms;
-    using MiroLinHelp;
     using WinFormBDControl;
-    using MiroLinForm;
+    using MiroLinPlugIn.Help;
     using Microsoft.Office.Interop.Excel;
     using System.Text;
     using DataTable = System.Data.DataTable;

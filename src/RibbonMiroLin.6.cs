@@ -6,8 +6,8 @@ using Microsoft.Office.Interop.Excel;
 using System.Data;
 using DataTable = System.Data.DataTable;
 
-using Res = MiroLin.Properties.Resources;
 using LORVALIA = MiroLin.LORVALIA;
+using MiroLinPlugIn.Help;
 
 namespace MiroLin
 {
@@ -454,11 +454,11 @@ namespace MiroLin
                         break;
 
                     case "审计程序":
-                        this.WriteSheetSJCX(nowsheet, GetWorkPaperCode());
+                        WriteSheetSJCX(nowsheet, GetWorkPaperCode());
                         break;
 
                     case "风险识别及测试情况":
-                        this.WriteSheetFXSB(nowsheet, GetWorkPaperCode());
+                        WriteSheetFXSB(nowsheet, GetWorkPaperCode());
                         break;
                 }
 
@@ -469,7 +469,7 @@ namespace MiroLin
                     int curryear = this.GetCurrSheetYear(nowsheet);
                     string workCode = GetWorkPaperCode();
                     workCode = GetPaperCodeByYear(workCode, nowsheet);
-                    this.WriteSheetSD(nowsheet, curryear, workCode);
+                    WriteSheetSD(nowsheet, curryear, workCode);
                 }
                 #endregion
 

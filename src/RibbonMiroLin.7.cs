@@ -8,6 +8,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using MiroLin.LORVALIA;
+using MiroLinPlugIn.Help;
 
 namespace MiroLin
 {
@@ -34,7 +35,7 @@ namespace MiroLin
             {
                 if (string.IsNullOrWhiteSpace(wpCode))
                 {
-                    wpCode = this.GetWorkPaperCode();
+                    wpCode = GetWorkPaperCode();
                 }
 
                 try

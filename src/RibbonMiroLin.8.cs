@@ -44,7 +44,7 @@ namespace MiroLin
             
             if (YSP==null)
             {
-                YSP = new YSParamer();
+                YSP = YSParamer.GetInstance();
             }
 
             using (FormSubjectData f = new FormSubjectData())

@@ -7,7 +7,6 @@ using System.Timers;
 using System.Text;
 using System;
 using WinFormBDControl;
-using MiroLin.Command;
 using Microsoft.Office.Tools;
 using MiroLin.LORVALIA;
 using Excel = Microsoft.Office.Interop.Excel;

@@ -546,7 +546,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                     //如果不是全部科目，那么要对比科目设置的下级科目
 
-                    if ((blnAllSub == false && (from sh in _sp.list_Sub where sh.Subjectid == rowA["subid"].ToString() select sh).Count() == 0) == false)
+                    if ((blnAllSub == false && (from sh in _sp.list_Sub where sh.Subjectid.ToString() == rowA["subid"].ToString() select sh).Count() == 0) == false)
 
                     {
 
@@ -621,7 +621,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                     if (blnAllSub == false)
                     {
                         if (blnNotNullData == false || blnhassuv_b == false)
-                            blnNoAst = (from sh in _sp.list_SelSub_ast where sh.Subjectid == rowA["subid"].ToString() select sh).Count() == 0;
+                            blnNoAst = (from sh in _sp.list_SelSub_ast where sh.Subjectid.ToString() == rowA["subid"].ToString() select sh).Count() == 0;
                         else
                             blnNoAst = true;
                     }

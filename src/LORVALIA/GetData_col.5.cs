@@ -25,8 +25,8 @@ namespace MiroLin.LORVALIA
 
                 int DBID = _sp.ActID;
                 int year = _sp.year;
-                string BMon = _sp.SMon;
-                string EMon = _sp.EMon;
+                string BMon = _sp.SMon.ToString();
+                string EMon = _sp.EMon.ToString();
                 string subIDString = "";
                 if (_sp.AllSub == "是")
                 {
@@ -68,7 +68,7 @@ namespace MiroLin.LORVALIA
                         beginPid = (from t in dt.AsEnumerable() select t.Field<int>("pid")).Min();
 
                 int[] endPids = (from t in dt.AsEnumerable()
-                                 where t.Field<int>("month") == EMon.ToInt32()
+                                 where t.Field<int>("month") == Convert.ToInt32(EMon)
                                  select t.Field<int>("pid")).ToArray();
                 if (endPids.Length > 0)
                     endPid = endPids[0];
@@ -86,7 +86,7 @@ namespace MiroLin.LORVALIA
 
                 long emptymonthminperiodid = (from t in ds.Tables[1].AsEnumerable()
                                               where t.Field<long>("year") == _sp.year
-                                              where t.Field<long>("period") < _sp.SMon.ToInt32()
+                                              where t.Field<long>("period") < _sp.SMon
                                               select t.Field<long>("periodid")).Min();
 
                 bool isearlieryear = false;
@@ -117,7 +117,7 @@ namespace MiroLin.LORVALIA
                 foreach (DataRow row in dt_table_Data.Rows)//生成科目余额表
                 {
                     bool AllCellsIsNullOrZero = true;
-                    if (AllSub == true || _sp.list_Sub.Where(t => t.Subjectid == row["subjectid"].ToString()).Count() != 0)
+                    if (AllSub == true || _sp.list_Sub.Where(t => t.Subjectid.ToString() == row["subjectid"].ToString()).Count() != 0)
                     {
                         DataRow r = table.NewRow();
                         decimal bmbalaJie = 0m, bmbalaDai = 0m, ebala = 0m, ebalaDai = 0m;
@@ -181,7 +181,7 @@ namespace MiroLin.LORVALIA
                     }
                     else if (NotNullData == false || AllCellsIsNullOrZero == false)
                     {
-                        AddAst = _sp.list_SelSub_ast.Where(t => t.Subjectid == row["subjectid"].ToString()).Count() != 0;
+                        AddAst = _sp.list_SelSub_ast.Where(t => t.Subjectid.ToString() == row["subjectid"].ToString()).Count() != 0;
                     }
                     if (AddAst)
                     {
@@ -284,8 +284,8 @@ namespace MiroLin.LORVALIA
 
                 int DBID = _sp.ActID;
                 int year = _sp.year;
-                string BMon = _sp.SMon;
-                string EMon = _sp.EMon;
+                string BMon = _sp.SMon.ToString();
+                string EMon = _sp.EMon.ToString();
                 string subIDString = "";
                 if (_sp.AllSub == "是")
                 {
@@ -323,7 +323,7 @@ namespace MiroLin.LORVALIA
                         beginPid = (from t in dt.AsEnumerable() select t.Field<int>("pid")).Min();
 
                 int[] endPids = (from t in dt.AsEnumerable()
-                                 where t.Field<int>("month") == EMon.ToInt32()
+                                 where t.Field<int>("month") == Convert.ToInt32(EMon)
                                  select t.Field<int>("pid")).ToArray();
                 if (endPids.Length > 0)
                     endPid = endPids[0];
@@ -340,7 +340,7 @@ namespace MiroLin.LORVALIA
 
                 long emptymonthminperiodid = (from t in ds.Tables[1].AsEnumerable()
                                               where t.Field<long>("year") == _sp.year
-                                              where t.Field<long>("period") < _sp.SMon.ToInt32()
+                                              where t.Field<long>("period") < _sp.SMon
                                               select t.Field<long>("periodid")).Min();
 
 

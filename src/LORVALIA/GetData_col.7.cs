@@ -6,13 +6,14 @@ using System.Data;
 using System.Data.SQLite;
 using System.IO;
 using System.Threading;
+using MiroLinPlugIn.Help;
 
 namespace MiroLin.LORVALIA
 {
     /// <summary>
     /// 科目提数单列模式
     /// </summary>
-    public class GetData_col
+    public partial class GetData_col
     {
         /// <summary>
         ///  xxx30 根据科目编码从 系统帐套审定数据表 获取配置科目集合

@@ -117,6 +117,5 @@ namespace MiroLin.LORVALIA
             return dt;
         }
 
-        private static GetData_col gdc = null;
     }
 }

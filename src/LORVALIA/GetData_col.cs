@@ -1,4 +1,3 @@
-using DBCommon;
 using Microsoft.Office.Interop.Excel;
 using System.Collections.Generic;
 using System.Data;

@@ -1,0 +1,28 @@
+using System.Linq;
+using ClosedXML.Excel;
+using Xunit;
+
+namespace MiroLin.Tests
+{
+    public class StartTests
+    {
+        [Fact]
+        public void HostStartsAddInAndButton1ListsEverySheet()
+        {
+            using (Case c = new Case())
+            {
+                XLWorkbook wb = Case.Workpaper("审定表", "明细表", "备用");
+                wb.Worksheet("备用").Visibility = XLWorksheetVisibility.Hidden;
+                c.Open(wb);
+                Assert.Equal("悦审软件", c.Ribbon.Tabs[0].Label);
+                c.Click("button1");
+                IXLWorksheet dir = c.Saved().Worksheet("底稿目录");
+                Assert.Equal(new[] { "审定表", "明细表", "备用" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 3).GetString()));
+                Assert.Equal(new[] { "ZA01-01", "ZA01-02", "ZA01-03" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 4).GetString()));
+                Assert.Equal(new[] { "是", "是", "否" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 7).GetString()));
+                Assert.Equal("'明细表'!A1", dir.Cell(7, 3).GetHyperlink().InternalAddress);
+                Assert.Equal("", c.Log);
+            }
+        }
+    }
+}
