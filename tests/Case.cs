@@ -23,6 +23,8 @@ namespace MiroLin.Tests
         public RibbonMiroLin Ribbon;
         public readonly List<string> Messages = new List<string>();
         public const string Code = "ZA01";
+        /// <summary>The five lines of mirolin.vsi that Open writes.</summary>
+        public readonly string[] Vsi;
 
         public Case()
         {
@@ -32,6 +34,7 @@ namespace MiroLin.Tests
             AdtDb = Path.Combine(Dir, "adt.db");
             ActDb = Path.Combine(Dir, "acct", "act.db");
             Paper = Path.Combine(Dir, "paper.xlsx");
+            Vsi = new[] { Win(SysDb), Win(AdtDb), Code, "测试用户", Win(ActDb) };
             Help_SQLite.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "stubs", "joyaudit", "system.sql")), SysDb);
             Help_SQLite.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "stubs", "joyaudit", "project.sql")), AdtDb);
             Help_SQLite.ExecuteNonQuery(File.ReadAllText(Path.Combine(Root, "stubs", "joyaudit", "account.sql")), ActDb);
@@ -75,7 +78,7 @@ namespace MiroLin.Tests
             wb.SaveAs(Paper);
             ExcelHostRegister();
             string vsiPath = Path.Combine(Dir, "mirolin.vsi");
-            if (vsi) File.WriteAllLines(vsiPath, new[] { Win(SysDb), Win(AdtDb), Code, "测试用户", Win(ActDb) });
+            if (vsi) File.WriteAllLines(vsiPath, Vsi);
             else if (File.Exists(vsiPath)) File.Delete(vsiPath);
             App = new Excel.Application();
             App.Workbooks.Open(Paper);

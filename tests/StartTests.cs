@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using ClosedXML.Excel;
 using Xunit;
@@ -22,6 +23,32 @@ namespace MiroLin.Tests
                 Assert.Equal(new[] { "是", "是", "否" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 7).GetString()));
                 Assert.Equal("'明细表'!A1", dir.Cell(7, 3).GetHyperlink().InternalAddress);
                 Assert.Equal("", c.Log);
+            }
+        }
+
+        [Fact]
+        public void LoadWithoutVsiLogsItAndKeepsTheRibbon()
+        {
+            using (Case c = new Case())
+            {
+                c.Open(Case.Workpaper("审定表"), vsi: false);
+                Assert.Contains("未找到文件mirolin.vsi", c.Log);
+                Assert.Equal("悦审软件", c.Ribbon.Tabs[0].Label);
+                Assert.NotEmpty(c.Ribbon.Tabs[0].Groups);
+            }
+        }
+
+        [Theory]
+        [InlineData(0, "未找到系统库")]
+        [InlineData(1, "未找到项目库")]
+        [InlineData(4, "未找到账套库")]
+        public void LoadLogsAMissingDatabase(int line, string message)
+        {
+            using (Case c = new Case())
+            {
+                c.Vsi[line] = Case.Win(Path.Combine(c.Dir, "missing.db"));
+                c.Open(Case.Workpaper("审定表"));
+                Assert.Contains(message, c.Log);
             }
         }
     }
