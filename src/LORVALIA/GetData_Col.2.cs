@@ -94,13 +94,16 @@ namespace MiroLin.LORVALIA
                                     ///按空列分段，每段一次性填充单元格数组值
                                     int tmpStartCol = 0;
                                     int tmpEndCol =  0;
+                                    if (formatData.JHHL == "是")//交换行列：列名成行，整块填充
+                                        _sheet.Range[_sheet.Cells[aimRowIndex, aimColIndex], _sheet.Cells[aimRowIndex + rowCount - 1, aimColIndex + formatData.resultData.GetLength(1) - 1]].Value = formatData.resultData;
+                                    else
                                     for(int k=0; k< formatData.ColNames.Length;k++)
                                     {                                        
                                         if (formatData.ColNames[k] == "空列" || k ==formatData.ColNames.Length-1)
                                         {
                                             if(formatData.ColNames[k] != "空列")
                                                 tmpEndCol = k;
-                                            if (k != 0 && tmpEndCol >= tmpStartCol)
+                                            if ((k != 0 || formatData.ColNames[k] != "空列") && tmpEndCol >= tmpStartCol)
                                             {                                               
                                                 int aryColCount = tmpEndCol - tmpStartCol + 1;
                                                 //定义值数组

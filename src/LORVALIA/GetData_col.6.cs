@@ -269,7 +269,7 @@ namespace MiroLin.LORVALIA
                             {
                                 var temp = _sp.list_Sub.Where(a => (shenhe.LORVALIA.MyConst.Contains(a.Subcode, row["subcode"].ToString())));
 
-                                if (temp.Count() == _sp.list_Sub.Count) //第一个和所有的父科目都不一样，才插入
+                                if (temp.Count() == 0) //第一个和所有的父科目都不一样，才插入
                                 {
                                     _sp.list_Sub.Add(new Model_subject()
                                     {
@@ -288,7 +288,7 @@ namespace MiroLin.LORVALIA
                             foreach (DataRow row in dt_actSubs.Rows)
                             {
                                 var temp = l_tmp.Where(a => (shenhe.LORVALIA.MyConst.Contains(a.Subcode, row["subcode"].ToString())));
-                                if (temp.ToArray().Count() == l_tmp.Count) //第一个和所有的父科目都不一样，才插入
+                                if (temp.ToArray().Count() == 0) //第一个和所有的父科目都不一样，才插入
                                 {
                                     l_tmp.Add(new Model_subject()
                                     {
@@ -328,7 +328,7 @@ namespace MiroLin.LORVALIA
                             foreach (DataRow row in dt_actSubs.Rows)
                             {
                                 var temp = l_tmp.Where(a => (shenhe.LORVALIA.MyConst.Contains(a.Subcode, row["subcode"].ToString())));
-                                if (temp.Count() == l_tmp.Count) //第一个和所有的父科目都不一样，才插入
+                                if (temp.Count() == 0) //第一个和所有的父科目都不一样，才插入
                                 {
                                     l_tmp.Add(new Model_subject()
                                     {

@@ -135,7 +135,7 @@ namespace MiroLin.LORVALIA
                     foreach (DataRow row in _tbSData.Rows)
                     {
                         //重复命名时，只获取一级科目
-                        var _matchs = _sp.list_Sub.Where(sb => row["subcode"].ToString().IndexOf(sb.Subcode) == 0);
+                        var _matchs = _sp.list_Sub.Where(sb => row["subcode"].ToString().IndexOf(sb.Subcode) != 0);
                         if (_matchs.Count() == _sp.list_Sub.Count)
                         {
                             _sp.list_Sub.Add(new Model_subject
@@ -202,7 +202,7 @@ namespace MiroLin.LORVALIA
                     foreach (DataRow row in _tbSData.Rows)
                     {
                         //重复命名时，只获取最下级科目
-                        var _matchs = _list_sbT.Where(sb => row["subcode"].ToString().IndexOf(sb.Subcode) == 0);
+                        var _matchs = _list_sbT.Where(sb => row["subcode"].ToString().IndexOf(sb.Subcode) != 0);
                         if (_matchs.Count() == _list_sbT.Count)
                         {
                             _list_sbT.Add(new Model_subject
