@@ -204,7 +204,7 @@ namespace MiroLin
         /// <summary>
         /// 通过sheet中的文本区域
         /// </summary>
-        private static string GetPaperCodeByYear(string strCode, Excel.Worksheet nowSheet)
+        internal static string GetPaperCodeByYear(string strCode, Excel.Worksheet nowSheet)
         {
             string codeText = Convert.ToString(nowSheet.Range["A1"].Value);
             if (!string.IsNullOrWhiteSpace(codeText))

@@ -80,7 +80,7 @@ where A.WorkPaperCode='{0}' order by C.code limit 6";
                         nowRange = nowSheet.Rows[sjmbRow + 2 + i] as Range;
                         decimal maxHeight = 21;
                         nowRange.AutoFit();
-                        decimal nowHeight = nowRange.Rows.Height;
+                        decimal nowHeight = (decimal)nowRange.Rows.Height;
 
                         maxHeight = maxHeight > 400 ? 400 : maxHeight;
                         nowHeight = nowHeight > 400 ? 400 : nowHeight;

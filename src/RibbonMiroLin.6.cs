@@ -207,11 +207,11 @@ namespace MiroLin
                             try
                             {
                                 nowSheet.Comments[isheet].Parent.Value = "";
-                                s = FindValue(stsComm2, dbid, year);
+                                try { s = FindValue(stsComm2, dbid, year); } catch (Exception) when (stsComm2[2] == "资产负债表") { s = ""; }
                                 if (s == "" && stsComm2[2] == "资产负债表")
                                 {
                                     stsComm2[2] = "资产表";
-                                    s = FindValue(stsComm2, dbid, year);
+                                    try { s = FindValue(stsComm2, dbid, year); } catch { s = ""; }
                                     if (s == "")
                                     {
                                         stsComm2[2] = "负债表";

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SQLite;
 using MiroLin;
 using MiroLin.LORVALIA;
 
@@ -32,7 +31,7 @@ namespace MiroLinPlugIn.Help
         }
 
         /// <summary>
-        /// 不带密码打开数据库执行SQL，返回数据表；无法读取时返回null
+        /// 执行SQL，返回数据表；出错不抛出，记录日志并返回null
         /// </summary>
         /// <param name="sql">SQL语句</param>
         /// <param name="dbPath">数据库文件路径</param>
@@ -40,10 +39,7 @@ namespace MiroLinPlugIn.Help
         {
             try
             {
-                using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + dbPath + ";Version=3"))
-                {
-                    return Help_SQLite.ExecuteDataTable(sql, conn);
-                }
+                return Help_SQLite.ExecuteDataTable(sql, dbPath);
             }
             catch (Exception ex)
             {
