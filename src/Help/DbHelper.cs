@@ -31,7 +31,7 @@ namespace MiroLinPlugIn.Help
         }
 
         /// <summary>
-        /// 执行SQL，返回数据表；出错不抛出，记录日志并返回null
+        /// 执行SQL，返回数据表（调用方不传密码）；出错不抛出，记录日志并返回null
         /// </summary>
         /// <param name="sql">SQL语句</param>
         /// <param name="dbPath">数据库文件路径</param>
