@@ -81,7 +81,7 @@ namespace MiroLin
         public int GetPeriodID_act(int year, int mon)
         {
             object o = MiroLinPlugIn.Help.DbHelper.GetDbScalar(string.Format("select periodid from BD_Period where year={0} and period={1}",year,mon), ActDbPath);
-            if (o == null || Convert.IsDBNull(o))
+            if (o == null || Convert.IsDBNull(o) || o.Equals(""))
             {
                 throw new Exception(string.Format("账套不存在的期间：{0}年{1}月",year,mon));
             }
@@ -95,7 +95,7 @@ namespace MiroLin
         /// <returns>PeriodID</returns>
         public int GetPeriodID_act(string yearMon)
         {
-            throw new Exception("未完成的函数");
+            return GetPeriodID_act(Convert.ToInt32(yearMon.Substring(0, 4)), Convert.ToInt32(yearMon.Substring(4, 2)));
         }
 
         /// <summary>
