@@ -28,9 +28,7 @@ namespace Microsoft.Office.Interop.Excel
         public dynamic ActiveSheet { get { return ActiveWorkbook == null ? null : ActiveWorkbook.ActiveSheet; } }
         public Range ActiveCell { get { return ActiveWorkbook == null ? null : ActiveWorkbook.ActiveWorksheet.ActiveCell; } }
         public Sheets Worksheets { get { return ActiveWorkbook.Worksheets; } }
-        public Sheets Sheets { get { return ActiveWorkbook.Worksheets; } }
         public bool DisplayAlerts { get; set; } = true;
-        public bool ScreenUpdating { get; set; } = true;
     }
 
     public class Workbooks : IEnumerable
@@ -40,7 +38,6 @@ namespace Microsoft.Office.Interop.Excel
         internal Workbook Active;
         internal Workbooks(Application application) { this.application = application; }
         public int Count { get { return list.Count; } }
-        public Workbook this[int index] { get { return list[index - 1]; } }
 
         public Workbook Open(string Filename)
         {
@@ -96,7 +93,6 @@ namespace Microsoft.Office.Interop.Excel
         public Sheets Sheets { get { return Worksheets; } }
         public Styles Styles { get; private set; }
         public dynamic ActiveSheet { get { return ActiveWorksheet; } }
-        public Application Application { get { return App; } }
 
         public void Save()
         {
@@ -212,9 +208,7 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public string Name { get { return X.Name; } set { X.Name = value; } }
-        public int Index { get { return X.Position; } }
         public Workbook Parent { get { return Book; } }
-        public Application Application { get { return Book.App; } }
         public RangeIndexer Range { get; private set; }
         public Comments Comments { get { return new Comments(this); } }
         public Hyperlinks Hyperlinks { get { return new Hyperlinks(this); } }
@@ -264,7 +258,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public void Activate() { Book.ActiveWorksheet = this; Book.App.Workbooks.Active = Book; }
-        public void Select(object Replace = null) { Activate(); }
         public void Delete() { bool active = Book.ActiveWorksheet == this; X.Delete(); if (active) Book.ActiveWorksheet = Book.Wrap(Book.X.Worksheets.First()); }
 
         /// <summary>Copies the sheet, with its names, before or after a sheet of this or another workbook.</summary>
@@ -297,9 +290,6 @@ namespace Microsoft.Office.Interop.Excel
         internal bool WholeRows { get { return C1 == 1 && C2 == Excel.MaxColumn; } }
         internal bool WholeColumns { get { return R1 == 1 && R2 == Excel.MaxRow; } }
 
-        public Worksheet Worksheet { get { return Sheet; } }
-        public dynamic Parent { get { return Sheet; } }
-        public Application Application { get { return Sheet.Book.App; } }
         public int Row { get { return R1; } }
         public int Column { get { return C1; } }
         public int Count { get { return Kind == RangeKind.Rows ? R2 - R1 + 1 : Kind == RangeKind.Columns ? C2 - C1 + 1 : (R2 - R1 + 1) * (C2 - C1 + 1); } }
@@ -307,7 +297,6 @@ namespace Microsoft.Office.Interop.Excel
         public Range Columns { get { return new Range(Sheet, R1, C1, R2, C2, RangeKind.Columns); } }
         public Range Cells { get { return new Range(Sheet, R1, C1, R2, C2, RangeKind.Cells); } }
         public Range EntireRow { get { return new Range(Sheet, R1, 1, R2, Excel.MaxColumn, RangeKind.Rows); } }
-        public Range EntireColumn { get { return new Range(Sheet, 1, C1, Excel.MaxRow, C2, RangeKind.Columns); } }
 
         /// <summary>Rows[i], Columns[j], Cells[r, c]: relative to this range, 1-based.</summary>
         public dynamic this[object RowIndex, object ColumnIndex = null]
@@ -332,8 +321,6 @@ namespace Microsoft.Office.Interop.Excel
             get { return get_Value(); }
             set { set_Value(null, value); }
         }
-
-        public dynamic Value2 { get { return get_Value(); } set { set_Value(null, value); } }
 
         public dynamic get_Value(object RangeValueDataType = null)
         {
@@ -363,9 +350,7 @@ namespace Microsoft.Office.Interop.Excel
             foreach (IXLCell cell in X.Cells(false)) Excel.ToCell(cell, value);
         }
 
-        public string Text { get { return First.GetFormattedString(); } }
         public string NumberFormatLocal { get { return First.Style.NumberFormat.Format; } set { X.Style.NumberFormat.Format = value; } }
-        public string NumberFormat { get { return NumberFormatLocal; } set { NumberFormatLocal = value; } }
         public dynamic WrapText { get { return First.Style.Alignment.WrapText; } set { X.Style.Alignment.WrapText = (bool)value; } }
         public Font Font { get { return new Font(this); } }
         public Interior Interior { get { return new Interior(this); } }
@@ -413,9 +398,7 @@ namespace Microsoft.Office.Interop.Excel
             }
         }
 
-        public bool MergeCells { get { return First.IsMerged(); } }
         public void Merge(object Across = null) { X.Merge(); }
-        public void UnMerge() { X.Unmerge(); }
 
         public Comment Comment { get { return First.HasComment ? new Comment(Sheet, First) : null; } }
 
@@ -473,10 +456,6 @@ namespace Microsoft.Office.Interop.Excel
                     dest.Sheet.X.Cell(r, c).CopyFrom(Sheet.X.Cell(R1 + (r - dest.R1) % h, C1 + (c - dest.C1) % w));
             return true;
         }
-
-        public void ClearContents() { X.Clear(XLClearOptions.Contents); }
-
-        public string get_Address() { return X.RangeAddress.ToStringRelative(); }
 
         public IEnumerator GetEnumerator()
         {
