@@ -27,6 +27,21 @@ namespace MiroLin.Tests
         }
 
         [Fact]
+        public void Button45ListsOnlyTheVisibleSheets()
+        {
+            using (Case c = new Case())
+            {
+                XLWorkbook wb = Case.Workpaper("审定表", "备用", "明细表");
+                wb.Worksheet("备用").Visibility = XLWorksheetVisibility.Hidden;
+                c.Open(wb);
+                c.Click("button45");
+                IXLWorksheet dir = c.Saved().Worksheet("底稿目录");
+                Assert.Equal(new[] { "审定表", "明细表", "" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 3).GetString()));
+                Assert.Equal("ZA01-02", dir.Cell(7, 4).GetString());
+            }
+        }
+
+        [Fact]
         public void LoadWithoutVsiLogsItAndKeepsTheRibbon()
         {
             using (Case c = new Case())
