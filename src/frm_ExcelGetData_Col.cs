@@ -35,6 +35,25 @@ namespace MiroLin
         /// </summary>
         private int currYear;
 
+        public frm_ExcelGetData_Col(Microsoft.Office.Interop.Excel.Range r, Microsoft.Office.Interop.Excel.Worksheet s)
+        {
+            InitializeComponent();
+            if (ary_slv == null) InitParams();
+            sltRange = r;
+            currYear = YSParamer.GetInstance().MainRib.GetCurrSheetYear(s);
+            foreach (DataRow dr in DbHelper.GetDbDataTable("select name from sub_subject group by name order by min(code)", RibbonMiroLin.dbPathServer).Rows)
+                clbSubject.Items.Add(dr["name"]);
+            foreach (DataRow dr in DbHelper.GetDbDataTable("select TypeName from adtb_ConfirmationType", RibbonMiroLin.dbPathAdt).Rows)
+                cmbXZHType.Items.Add(dr["TypeName"]);
+            cmbJiCi.Items.AddRange(ary_slv);
+            cmbJiCi.SelectedIndex = 0;
+            cmbTable.SelectedIndex = 0;
+            cmbSMon.SelectedIndex = 0;
+            cmbEMon.SelectedIndex = 11;
+            Choose(cmbYear, "本年");
+            if (r.Comment != null && r.Comment.Text().Trim().StartsWith("列取数")) ShowComment(r.Comment.Text().Trim());
+        }
+
         /// <summary>
         /// 表名改变：列出该表的列，清空已选列
         /// </summary>
@@ -126,25 +145,6 @@ namespace MiroLin
             sltRange.ClearComments();
             sltRange.AddComment(sb.ToString());
             DialogResult = DialogResult.OK;
-        }
-
-        public frm_ExcelGetData_Col(Microsoft.Office.Interop.Excel.Range r, Microsoft.Office.Interop.Excel.Worksheet s)
-        {
-            InitializeComponent();
-            if (ary_slv == null) InitParams();
-            sltRange = r;
-            currYear = YSParamer.GetInstance().MainRib.GetCurrSheetYear(s);
-            foreach (DataRow dr in DbHelper.GetDbDataTable("select name from sub_subject group by name order by min(code)", RibbonMiroLin.dbPathServer).Rows)
-                clbSubject.Items.Add(dr["name"]);
-            foreach (DataRow dr in DbHelper.GetDbDataTable("select TypeName from adtb_ConfirmationType", RibbonMiroLin.dbPathAdt).Rows)
-                cmbXZHType.Items.Add(dr["TypeName"]);
-            cmbJiCi.Items.AddRange(ary_slv);
-            cmbJiCi.SelectedIndex = 0;
-            cmbTable.SelectedIndex = 0;
-            cmbSMon.SelectedIndex = 0;
-            cmbEMon.SelectedIndex = 11;
-            Choose(cmbYear, "本年");
-            if (r.Comment != null && r.Comment.Text().Trim().StartsWith("列取数")) ShowComment(r.Comment.Text().Trim());
         }
 
         /// <summary>

@@ -31,7 +31,7 @@ namespace Microsoft.Office.Interop.Excel
         public bool DisplayAlerts { get; set; } = true;
     }
 
-    public class Workbooks : IEnumerable
+    public class Workbooks
     {
         private readonly List<Workbook> list = new List<Workbook>();
         private readonly Application application;
@@ -52,8 +52,6 @@ namespace Microsoft.Office.Interop.Excel
             list.Remove(wb);
             if (Active == wb) Active = list.LastOrDefault();
         }
-
-        public IEnumerator GetEnumerator() { return list.GetEnumerator(); }
     }
 
     public class Workbook
@@ -274,7 +272,7 @@ namespace Microsoft.Office.Interop.Excel
 
     public enum RangeKind { Cells, Rows, Columns }
 
-    public class Range : IEnumerable
+    public class Range
     {
         internal readonly Worksheet Sheet;
         internal readonly int R1, C1, R2, C2;
@@ -455,13 +453,6 @@ namespace Microsoft.Office.Interop.Excel
                 for (int c = dest.C1; c <= Math.Max(dest.C2, dest.C1 + w - 1); c++)
                     dest.Sheet.X.Cell(r, c).CopyFrom(Sheet.X.Cell(R1 + (r - dest.R1) % h, C1 + (c - dest.C1) % w));
             return true;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            for (int r = R1; r <= R2; r++)
-                for (int c = C1; c <= C2; c++)
-                    yield return new Range(Sheet, r, c, r, c, RangeKind.Cells);
         }
     }
 

@@ -37,9 +37,6 @@ namespace Microsoft.Office.Tools
             FinishInitialization();
             return ribbons;
         }
-
-        /// <summary>What VSTO does when Excel closes.</summary>
-        public void Stop() { Shutdown?.Invoke(this, EventArgs.Empty); }
     }
 }
 
