@@ -32,7 +32,7 @@ namespace MiroLin
             if (sheetHomePage.UsedRange.Rows.Count >= 8)
             {
 
-                for (int rowi = 8; rowi < sheetHomePage.UsedRange.Rows.Count; rowi++)
+                for (int rowi = 6; rowi < sheetHomePage.UsedRange.Rows.Count; rowi++)
                 {
                     clsSheetModel sheetMoudel = new clsSheetModel();
 
@@ -108,12 +108,12 @@ namespace MiroLin
                                 break;
                         }
                     }                 
-                    sheetHomePage.get_Range("G" + (IisheetCount + 5)).Value = strIsVisible;
 
                     WorkPaperCode = WorkPaperCode.Contains('}') ? WorkPaperCode = WorkPaperCode.Split(new char[] { '}' })[1] : WorkPaperCode;
 
                     if (sheetElement.Visible == XlSheetVisibility.xlSheetVisible || blAll)
                     {
+                        sheetHomePage.get_Range("G" + (IisheetCount + 5)).Value = strIsVisible;
                         sheetHomePage.get_Range("B" + (IisheetCount + 5)).Value = IisheetCount;
                         sheetHomePage.get_Range("C" + (IisheetCount + 5)).Value = sheetElement.Name;
                         sheetHomePage.get_Range("D" + (IisheetCount + 5)).NumberFormatLocal = "@";

@@ -22,6 +22,13 @@ namespace MiroLin.Tests
                 Assert.Equal(new[] { "ZA01-01", "ZA01-02", "ZA01-03" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 4).GetString()));
                 Assert.Equal(new[] { "是", "是", "否" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 7).GetString()));
                 Assert.Equal("'明细表'!A1", dir.Cell(7, 3).GetHyperlink().InternalAddress);
+                // the settings of the first listed row (row 6) survive a refresh
+                c.App.ActiveWorkbook.Worksheets["底稿目录"].get_Range("E6").Value = "不编号";
+                c.App.ActiveWorkbook.Worksheets["底稿目录"].get_Range("F6").Value = "M-1";
+                c.Click("button1");
+                dir = c.Saved().Worksheet("底稿目录");
+                Assert.Equal(new[] { "M-1", "不编号", "M-1" }, new[] { 4, 5, 6 }.Select(col => dir.Cell(6, col).GetString()));
+                Assert.Equal("ZA01-01", dir.Cell(7, 4).GetString());
                 Assert.Equal("", c.Log);
             }
         }
@@ -31,12 +38,14 @@ namespace MiroLin.Tests
         {
             using (Case c = new Case())
             {
-                XLWorkbook wb = Case.Workpaper("审定表", "备用", "明细表");
+                XLWorkbook wb = Case.Workpaper("审定表", "备用", "明细表", "草稿");
                 wb.Worksheet("备用").Visibility = XLWorksheetVisibility.Hidden;
+                wb.Worksheet("草稿").Visibility = XLWorksheetVisibility.Hidden;
                 c.Open(wb);
                 c.Click("button45");
                 IXLWorksheet dir = c.Saved().Worksheet("底稿目录");
                 Assert.Equal(new[] { "审定表", "明细表", "" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 3).GetString()));
+                Assert.Equal(new[] { "是", "是", "" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 7).GetString()));
                 Assert.Equal("ZA01-02", dir.Cell(7, 4).GetString());
             }
         }
