@@ -5,8 +5,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Text.RegularExpressions;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
@@ -65,7 +68,21 @@ namespace Microsoft.Office.Interop.Excel
         {
             App = application;
             FullName = System.IO.Path.GetFullPath(fileName);
-            X = new XLWorkbook(FullName);
+            // ClosedXML reads a comment whose text is a bare <t> (openpyxl, LibreOffice) as empty: wrap it in a run first
+            MemoryStream file = new MemoryStream();
+            byte[] bytes = File.ReadAllBytes(FullName);
+            file.Write(bytes, 0, bytes.Length);
+            using (ZipArchive zip = new ZipArchive(file, ZipArchiveMode.Update, true))
+                foreach (ZipArchiveEntry entry in zip.Entries.Where(e => e.FullName.StartsWith("xl/comments")))
+                    using (Stream part = entry.Open())
+                    {
+                        string xml = Regex.Replace(new StreamReader(part).ReadToEnd(), "<text>(<t[ >].*?</t>)</text>", "<text><r>$1</r></text>", RegexOptions.Singleline);
+                        bytes = System.Text.Encoding.UTF8.GetBytes(xml);
+                        part.SetLength(0);
+                        part.Write(bytes, 0, bytes.Length);
+                    }
+            file.Position = 0;
+            X = new XLWorkbook(file);
             Worksheets = new Sheets(this);
             Styles = new Styles();
             IXLWorksheet active = X.Worksheets.FirstOrDefault(w => w.TabActive && w.Visibility == XLWorksheetVisibility.Visible)
