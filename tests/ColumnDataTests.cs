@@ -14,7 +14,7 @@ namespace MiroLin.Tests
             c.Sys("insert into sub_subtype values(1,1); insert into sub_subject values(101,0,1,'1002','银行存款',1,1),(102,0,1,'1122','应收账款',1,1)");
             c.Adt("insert into pro_DBAcct values(1,'act.db','\\acct','2025')");
             c.Adt("insert into pro_YearMonth values(1,2025,1,'202501'),(2,2025,2,'202502'),(3,2025,3,'202503'); insert into pro_VsAcctPeriod values(1,1,1),(2,1,2),(3,1,3)");
-            c.Act("insert into bd_params values(301,'2025'),(302,'1'),(579,'1'); insert into BD_Period values(0,2025,0,202500),(1,2025,1,202501),(2,2025,2,202502),(3,2025,3,202503)");
+            c.Act("insert into bd_params values(301,'2025'),(302,'1'),(579,'1'); insert into BD_Period values(1,2025,1,202501),(2,2025,2,202502),(3,2025,3,202503)");
             c.Act("insert into bd_subject(subjectid,subcode,name,allsubname,isdebit,isdetail,sclevels,isitem,dsubid,isglf) values(1,'1002','银行存款','银行存款',1,0,1,0,101,0),"
                 + "(2,'1002.01','工商银行','银行存款 - 工商银行',1,1,2,0,101,0),(3,'1122','应收账款','应收账款',1,1,1,1,102,0)");
             c.Act("insert into bd_sub_class values(3,1,1); insert into bd_classtype values(1,'客户'); insert into bd_classContent values(1,1,'甲公司',1,'母公司'),(2,1,'乙公司',0,null)");
@@ -65,11 +65,24 @@ namespace MiroLin.Tests
         }
 
         [Fact]
+        public void ShenDingBiaoZeroFilterJudgesEachAuxiliaryAndAdjustmentRowByItsOwnValues()
+        {
+            using (Case c = Data())
+            {
+                c.Adt("insert into pro_AuditBalance(year,subid,subcode,subname,isdebit,levels,isdetail,isitem,istz,NCSDS,QMSDS) values(2025,3,'1122','应收账款',1,1,1,1,1,500000,450000)");
+                c.Adt("insert into pro_AuditBalance_ast(year,subid,asttypeid,astid,asttype,astname,isdebit,NCSDS,QMSDS) values(2025,3,1,1,'客户','甲公司',1,300000,250000),(2025,3,1,2,'客户','乙公司',1,0,0)");
+                c.Adt("insert into pro_AuditBalance_tz(year,subid,asttypeid,astid,astname,isdebit,NCSDS,QMSDS) values(2025,3,1,3,'丙公司',1,0,10000),(2025,3,1,4,'丁公司',1,0,0)");
+                IXLWorksheet ws = Refresh(c, "B5", "列取数(表名=审定表,列名=\"科目编号,科目名称,期初审定数,期末审定数\",科目=应收账款,级次=本级及下级,年度=本年,零值过滤=是)");
+                Assert.Equal(new[] { "1122|应收账款|5000|4500", "1122|甲公司|3000|2500", "1122|丙公司|0|100", "|||" }, Rows(ws, 5, 4, 2, 4));
+            }
+        }
+
+        [Fact]
         public void YuErBiaoGivesPeriodBalancesPerSubjectAndAuxItemAndInsertsRowsDownToEnd()
         {
             using (Case c = Data())
             {
-                IXLWorksheet ws = Refresh(c, "H2", "列取数(表名=余额表,列名=期末余额借方,科目=应收账款,级次=本级,月份=2-3,年度=本年)",
+                IXLWorksheet ws = Refresh(c, "H2", "列取数(表名=余额表,列名=期末余额借方,科目=应收账款,级次=本级,月份=1-3,年度=本年)",
                     "B5", "列取数(表名=余额表,列名=\"科目编号,科目名称,方向,期初余额借方,本期发生借方,本期发生贷方,本年累计借方,本年累计贷方,期末余额借方\","
                     + "科目=\"银行存款,应收账款\",级次=本级及下级,月份=2-3,年度=本年,自动插行=是)", "A9", "END");
                 Assert.Equal("4700", ws.Cell("H2").GetString());

@@ -236,7 +236,7 @@ namespace MiroLin.LORVALIA
                 else  if (_param == "年度")
                 {
                      if (_item.Length == 1) { _msg = "请指定\"" + _param + "\""; return null; }
-                    int _year=GetCurrYear_InStr(_item[1],_cyear);
+                    int _year=GetCurrYear_InStr(_item[1].Trim(),_cyear);
                     if (_year == -1)
                     {
                         _msg = "无法识别\"" + _item[1] + "\""; return null;

@@ -507,6 +507,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                                 }
                             }
 
+                            cmd.Dispose();
                             trans.Commit();
                         }
                     }
@@ -708,7 +709,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                 {
 
-                                    if (!Convert.IsDBNull(rowA[i]) && Convert.ToDecimal(rowA[i]) != 0)
+                                    if (!Convert.IsDBNull(rowAst[i]) && Convert.ToDecimal(rowAst[i]) != 0)
 
                                     {
 
@@ -825,7 +826,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                 {
 
-                                    if (!Convert.IsDBNull(rowA[i]) && Convert.ToDecimal(rowA[i]) != 0)
+                                    if (!Convert.IsDBNull(rowTz[i]) && Convert.ToDecimal(rowTz[i]) != 0)
 
                                     {
 

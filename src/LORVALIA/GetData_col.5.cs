@@ -18,6 +18,7 @@ namespace MiroLin.LORVALIA
         /// <returns></returns>
         public DataTable GetData_YuErBiao(model_colGetData_Where _sp, out string _msg)
         {
+            SQLiteConnection conAct = null, conAdt = null;
             try
             {
                 List<Model_subject> list_Sub = GetActSubs_ofCode(_sp, out _msg);
@@ -44,10 +45,10 @@ namespace MiroLin.LORVALIA
                     }
                 }
 
-                SQLiteConnection conAct = Help_SQLite.GetSQLiteConnection(_sp.ActPath);
+                conAct = Help_SQLite.GetSQLiteConnection(_sp.ActPath);
                 Help_SQLite.OpenCon(conAct);
 
-                SQLiteConnection conAdt = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
+                conAdt = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
                 conAdt.Open();
 
                 DataTable dt = Help_SQLite.ExecuteDataTable("select ymid,dbid,pid,year,month,yearmon " +
@@ -87,7 +88,7 @@ namespace MiroLin.LORVALIA
                 long emptymonthminperiodid = (from t in ds.Tables[1].AsEnumerable()
                                               where t.Field<long>("year") == _sp.year
                                               where t.Field<long>("period") < _sp.SMon
-                                              select t.Field<long>("periodid")).Min();
+                                              select t.Field<long>("periodid")).DefaultIfEmpty(long.MaxValue).Min();//开始月份之前本年无期间（如1月）时，视为早于本年各期间
 
                 bool isearlieryear = false;
                 if (beginPid < emptymonthminperiodid)
@@ -267,6 +268,11 @@ namespace MiroLin.LORVALIA
                 _msg = ex.Message;
                 return null;
             }
+            finally
+            {
+                if (conAct != null) conAct.Close();
+                if (conAdt != null) conAdt.Close();
+            }
         }
 
         /// <summary>
@@ -277,6 +283,7 @@ namespace MiroLin.LORVALIA
         /// <returns></returns>
         public DataTable GetData_ChouPingLieBiao(model_colGetData_Where _sp, out string _msg)
         {
+            SQLiteConnection conAct = null, conAdt = null;
             try
             {
                 List<Model_subject> list_Sub = GetActSubs_ofCode(_sp, out _msg);
@@ -299,10 +306,10 @@ namespace MiroLin.LORVALIA
                     }
                 }
 
-                SQLiteConnection conAct = Help_SQLite.GetSQLiteConnection(_sp.ActPath);
+                conAct = Help_SQLite.GetSQLiteConnection(_sp.ActPath);
                 Help_SQLite.OpenCon(conAct);
 
-                SQLiteConnection conAdt = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
+                conAdt = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
                 conAdt.Open();
 
                 DataTable dt = Help_SQLite.ExecuteDataTable("select ymid,dbid,pid,year,month,yearmon " +
@@ -341,7 +348,7 @@ namespace MiroLin.LORVALIA
                 long emptymonthminperiodid = (from t in ds.Tables[1].AsEnumerable()
                                               where t.Field<long>("year") == _sp.year
                                               where t.Field<long>("period") < _sp.SMon
-                                              select t.Field<long>("periodid")).Min();
+                                              select t.Field<long>("periodid")).DefaultIfEmpty(long.MaxValue).Min();
 
 
                 string sqlfrom = "create table temp.cvch_tmp as select ch.credid,ch.subjectid CHSubid,s.subcode CHSubCode,billdate,ct.name CTName,p.year||'-'||p.period YearMon,credno from BD_CheckCred ch left join bd_cred c on ch.credid=c.credid left join bd_subject s on ch.subjectid=s.subjectid left join BD_Period p on c.periodid=p.periodid left join bd_credType ct on c.credtypeid=ct.credtypeid where ";
@@ -440,6 +447,11 @@ namespace MiroLin.LORVALIA
                 _msg = ex.Message;
                 return null;
             }
+            finally
+            {
+                if (conAct != null) conAct.Close();
+                if (conAdt != null) conAdt.Close();
+            }
         }
 
         /// <summary>
@@ -450,6 +462,7 @@ namespace MiroLin.LORVALIA
         /// <returns>datatable</returns>
         public DataTable GetData_XZHHuiZonBiao(model_colGetData_Where _sp, out string _msg)
         {
+            SQLiteConnection con = null;
             try
             {
                 if (list_col_XZHHuiZonBiao == null)
@@ -495,12 +508,13 @@ namespace MiroLin.LORVALIA
                         sqlText = sqlText + "null nullCol" + i + ",";
                 }
 
-                SQLiteConnection con = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
+                con = Help_SQLite.GetSQLiteConnection_pwd(RibbonMiroLin.dbPathAdt);
                 con.Open();
                 string typeid = "-1";
                 SQLiteCommand cmdType = new SQLiteCommand("select id from adtb_ConfirmationType where TypeName=@TypeName", con);
                 cmdType.Parameters.AddWithValue("@TypeName", _sp.XZHType);
                 object typeidvalue = cmdType.ExecuteScalar();
+                cmdType.Dispose();
                 if (typeidvalue != null && !Convert.IsDBNull(typeidvalue) && typeidvalue.ToString().Trim() != "") typeid = typeidvalue.ToString();
 
                 sqlText = sqlText.Substring(0, sqlText.Length - 1) + " from pro_XZHdetail tail left join adtb_file f on tail.FileID=f.fid " +
@@ -536,6 +550,7 @@ namespace MiroLin.LORVALIA
             }
             catch (Exception ex)
             {
+                if (con != null) con.Close();
                 _msg = ex.Message;
                 return null;
             }
@@ -561,7 +576,7 @@ namespace MiroLin.LORVALIA
             StringBuilder sb = new StringBuilder();
             foreach (var row1 in rows1)
             {
-                if (sb.ToString().Contains(row1["subcode"].ToString()))
+                if ((";" + sb).Contains(";" + row1["subcode"] + "-"))
                 {
                     continue;
                 }

@@ -60,7 +60,7 @@ namespace MiroLin.LORVALIA
                 if (b_ok)
                 {
                     string subcode = r["subcode"].ToString(); 
-                    if(newsubcode.IndexOf(subcode) == -1)
+                    if((";" + newsubcode).IndexOf(";" + subcode + "-") == -1)
                     {
                         newsubcode += subcode + "-" + r["allsubname"].ToString() + ";";
                     }
@@ -250,6 +250,7 @@ namespace MiroLin.LORVALIA
             } //从审核系统找到对应科目           
             if (_sp.list_DSub != null && _sp.list_DSub.Count != 0)
             {
+                sqlcon.Close();
                 string pids = "";
                 for (int i = 0; i < _sp.list_DSub.Count ; i++)
                 {

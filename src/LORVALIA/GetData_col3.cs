@@ -301,6 +301,10 @@ namespace MiroLin.LORVALIA
                                 lstOrder.Add(cell_value);
                                 lstData.Add(dr);
                             }
+                            if (lstData.Count == 0)
+                            {
+                                continue;    //没有数据，继续查找批注
+                            }
                             dra = lstData.ToArray();
                         }
 

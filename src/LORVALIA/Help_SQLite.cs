@@ -25,7 +25,7 @@ namespace MiroLin.LORVALIA
         #region 数据库加密相关
         public static void EncryptDB(string _path)
         {
-            SQLiteConnection con = GetSQLiteConnection(_path);
+            SQLiteConnection con = new SQLiteConnection("Data Source=" + _path + ";Version=3");//   未加密的库不带密码打开
             con.Open();
             con.ChangePassword(RibbonMiroLin.dbPass);//   设置数据库密码
             con.Close();
@@ -110,10 +110,12 @@ namespace MiroLin.LORVALIA
         public static DataSet ExecuteDataset(string cmdText,SQLiteConnection _con, params object[] p)
         {
             DataSet ds = new DataSet();
-            SQLiteCommand cmd = new SQLiteCommand();
-            PrepareCommand(cmd, _con, cmdText, p);
-            SQLiteDataAdapter miResultados = new SQLiteDataAdapter(cmd);
-            miResultados.Fill(ds);
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, _con, cmdText, p);
+                SQLiteDataAdapter miResultados = new SQLiteDataAdapter(cmd);
+                miResultados.Fill(ds);
+            }
             return ds;
         }
 
@@ -147,10 +149,12 @@ namespace MiroLin.LORVALIA
         public static DataTable ExecuteDataTable(string cmdText, SQLiteConnection conn,params object[] p)
         {
             DataTable dataTable = new DataTable();
-            SQLiteCommand cmd = new SQLiteCommand();
-            PrepareCommand(cmd, conn, cmdText, p);
-            SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);
-            sda.Fill(dataTable);
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, conn, cmdText, p);
+                SQLiteDataAdapter sda = new SQLiteDataAdapter(cmd);
+                sda.Fill(dataTable);
+            }
             return dataTable;
         }
 
@@ -283,6 +287,7 @@ namespace MiroLin.LORVALIA
                     for (int i = 0; i < mList.Count; i++)
                     {
                         cmd.CommandText = mList[i].sql;
+                        cmd.Parameters.Clear();
                         if(mList[i].ary_param!=null)
                             cmd.Parameters.AddRange(mList[i].ary_param);
                         nTemp = cmd.ExecuteNonQuery();
@@ -313,6 +318,7 @@ namespace MiroLin.LORVALIA
                         for (int i = 0; i < mList.Count; i++)
                         {
                             cmd.CommandText = mList[i].sql;
+                            cmd.Parameters.Clear();
                             if (mList[i].ary_param!=null)
                                 cmd.Parameters.AddRange(mList[i].ary_param);
                              nTemp = cmd.ExecuteNonQuery();
@@ -337,6 +343,8 @@ namespace MiroLin.LORVALIA
         {
             DateTime dtF = DateTime.Now;
             int nRow = 0;
+            if (!(_conn.State == ConnectionState.Open))
+                OpenCon(_conn);
             using (System.Data.Common.DbTransaction tran = _conn.BeginTransaction())
             {
                 using (SQLiteCommand cmd = new SQLiteCommand(_conn))
@@ -359,9 +367,11 @@ namespace MiroLin.LORVALIA
         /// <returns>返回受影响的行数</returns>
         public static int ExecuteNonQuery(string cmdText, SQLiteConnection conn, params object[] p)
         {
-            SQLiteCommand cmd = new SQLiteCommand();
-            PrepareCommand(cmd, conn, cmdText, p);
-            return cmd.ExecuteNonQuery();            
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, conn, cmdText, p);
+                return cmd.ExecuteNonQuery();
+            }
         }
 
         /// <summary>
@@ -436,9 +446,11 @@ namespace MiroLin.LORVALIA
         /// <returns>返回数据集的第一行的第一列的值,以对象的类型返回</returns>
         public static object ExecuteScalar(string cmdText, SQLiteConnection conn, params object[] p)
         {
-            SQLiteCommand cmd = new SQLiteCommand();
-            PrepareCommand(cmd, conn, cmdText, p);
-            return cmd.ExecuteScalar();
+            using (SQLiteCommand cmd = new SQLiteCommand())
+            {
+                PrepareCommand(cmd, conn, cmdText, p);
+                return cmd.ExecuteScalar();
+            }
         }
         /// <summary>
         /// 执行SQL语句,返回数据集的第一行的第一列的值 
