@@ -15,7 +15,7 @@ namespace MiroLin
         }
 
         /// <summary>
-        /// 确定：名称为空或已存在时提示并保留窗口
+        /// 确定：名称为空、不合规则或已存在时提示并保留窗口
         /// </summary>
         private void btnOK_Click(object sender, EventArgs e)
         {
@@ -23,6 +23,11 @@ namespace MiroLin
             if (_name == "")
             {
                 MessageBox.Show("请输入工作表名称！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+            if (_name.Length > 31 || _name.IndexOfAny(new char[] { ':', '\\', '/', '?', '*', '[', ']' }) != -1)
+            {
+                MessageBox.Show("工作表名称不能超过31个字符，且不能含有 : \\ / ? * [ ]！", "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return;
             }
             Sheets sheets = Globals.ThisAddIn.Application.Worksheets;

@@ -32,7 +32,7 @@ namespace MiroLin
             if (sheetHomePage.UsedRange.Rows.Count >= 8)
             {
 
-                for (int rowi = 6; rowi < sheetHomePage.UsedRange.Rows.Count; rowi++)
+                for (int rowi = 6; rowi <= sheetHomePage.UsedRange.Rows.Count; rowi++)
                 {
                     clsSheetModel sheetMoudel = new clsSheetModel();
 
@@ -189,7 +189,7 @@ namespace MiroLin
                         }
 
 
-                        sheetHomePage.Hyperlinks.Add(sheetHomePage.get_Range("C" + (IisheetCount + 5)), "#'" + sheetElement.Name + "'!A1",
+                        sheetHomePage.Hyperlinks.Add(sheetHomePage.get_Range("C" + (IisheetCount + 5)), "#'" + sheetElement.Name.Replace("'", "''") + "'!A1",
                                          Type.Missing, Type.Missing, Type.Missing);
                         sheetHomePage.get_Range("C" + (IisheetCount + 5)).Font.Size = 10;
                         IisheetCount++;
@@ -202,12 +202,14 @@ namespace MiroLin
 
         private void button1_Click(object sender, RibbonControlEventArgs e)
         {
-              RefreshSheetsList(true, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+              string msg = RefreshSheetsList(true, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+              if (msg != "") MessageBox.Show(msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void button45_Click(object sender, RibbonControlEventArgs e)
         {
-            RefreshSheetsList(false, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+            string msg = RefreshSheetsList(false, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+            if (msg != "") MessageBox.Show(msg, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
         }
 
         private void button2_Click(object sender, RibbonControlEventArgs e)
@@ -223,7 +225,14 @@ namespace MiroLin
             {
                 sltSheet = Globals.ThisAddIn.Application.ActiveSheet;
                 sltSheet.Visible = Microsoft.Office.Interop.Excel.XlSheetVisibility.xlSheetHidden;
-                RefreshSheetsList(true, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+                try
+                {
+                    RefreshSheetsList(true, Globals.ThisAddIn.Application.Worksheets, GetWorkPaperCode());
+                }
+                catch (Exception ex)
+                {
+                    MessageBox.Show("底稿目录刷新失败：" + ex.Message, "提示", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                }
             }
             catch (Exception)
             {

@@ -149,7 +149,7 @@ namespace MiroLin
                 return;
             }
             sltRange = Globals.ThisAddIn.Application.ActiveCell;//活动单元格
-            int col = sltRange.MergeArea.Column;
+            int col = sltRange != null ? sltRange.MergeArea.Column : 0;
 
             if (sltRange != null)
             {

@@ -187,7 +187,7 @@ namespace MiroLin
             }
             if (sheetDig != null)
             {
-                for (int i = 6; i < sheetDig.UsedRange.Rows.Count; i++)
+                for (int i = 6; i <= sheetDig.UsedRange.Rows.Count; i++)
                 {
                     ExcelRange rg = sheetDig.get_Range("C" + i, Missing.Value);
                     string tmpStr = (string)(rg.Value == null ? "" : rg.Value.ToString());
@@ -270,7 +270,7 @@ namespace MiroLin
             if (dt != null && dt.Rows.Count > 0)
             {
                 int sheetYear = GetCurrSheetYear(nowSheet, wpCode);
-                int projectYear = dt.Rows[0]["EndDate"] == null ? 0 : Convert.ToDateTime(dt.Rows[0]["EndDate"]).Year;
+                int projectYear = Convert.IsDBNull(dt.Rows[0]["EndDate"]) ? 0 : Convert.ToDateTime(dt.Rows[0]["EndDate"]).Year;
                 if (sheetYear != projectYear)
                 {
                     dtTime = new DateTime(sheetYear, 12, 31);

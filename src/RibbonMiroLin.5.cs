@@ -626,7 +626,7 @@ and a.id=b.WorkpaperID";
                     }
                     dt.Columns.Remove("Subject");
                     dt.Columns.Remove("zxadjustid");
-                    WriteGridValues("Adjust001", "Adjust002", dt, newpasteSheet);
+                    errRet += WriteGridValues("Adjust001", "Adjust002", dt, newpasteSheet);
                     errRet += WriteTextValue("AdjustInfo001", "审计调整索引号：" + newpasteSheet.Name, nowSheet);
 
                     try
@@ -637,7 +637,10 @@ and a.id=b.WorkpaperID";
                     }
                     catch { }
                 }
-                catch { }
+                catch (Exception ex)
+                {
+                    errRet += ex.Message;
+                }
             }
             if (errRet != "") errRet = "工作表:" + nowSheet.Name + "," + errRet;
 

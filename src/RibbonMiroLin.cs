@@ -157,7 +157,9 @@ namespace MiroLin
             bool AutoRefresh = false;
 
             #region 读取主数据库
-            string manifest = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Office\Excel\Addins\MiroLin").GetValue("Manifest").ToString();
+            Microsoft.Win32.RegistryKey addinKey = Microsoft.Win32.Registry.CurrentUser.CreateSubKey(@"Software\Microsoft\Office\Excel\Addins\MiroLin");
+            string manifest = addinKey.GetValue("Manifest").ToString();
+            addinKey.Close();
             string StrLocalPath = manifest.Substring(8, manifest.Length - 8);
             //将Manifest的值取出来，由于刷新程序有一个以'|'分隔的补充参数，将参数过滤掉
             if (StrLocalPath.IndexOf('|') != -1)

@@ -84,9 +84,14 @@ namespace MiroLin.Tests
             using (Case c = new Case())
             {
                 c.Adt("update adtb_WorkPaper set checker1='赵复核',CheckDate='2026-02-03'");
-                c.Open(TitledPaper());
-                c.Click("button1");
+                XLWorkbook paper = TitledPaper();
+                // the catalog's last used row lists 审定表
+                paper.Worksheet("底稿目录").Cell("B9").Clear();
+                paper.Worksheet("底稿目录").Cell("C8").Value = "审定表";
+                paper.Worksheet("底稿目录").Cell("D8").Value = "ZA01-03";
+                c.Open(paper);
                 c.Click("button14");
+                Assert.Contains("索引号：ZA01-03", c.Saved().Worksheet("审定表").Cell("B3").GetString());
                 Assert.Contains("复核：赵复核  日期：2026年02月03日", c.Saved().Worksheet("审定表").Cell("B3").GetString());
                 c.App.ActiveWorkbook.Worksheets["审定表"].get_Range("B3").Value = null;
                 c.Adt("update adtb_WorkPaper set lock=1");
@@ -112,7 +117,7 @@ namespace MiroLin.Tests
         }
 
         [Fact]
-        public void FormExcelSheetRefusesEmptyAndTakenNamesAndStaysOpen()
+        public void FormExcelSheetRefusesEmptyTakenAndInvalidNamesAndStaysOpen()
         {
             using (Case c = new Case())
             {
@@ -123,10 +128,11 @@ namespace MiroLin.Tests
                 {
                     Type(form, "  ");
                     Type(form, "审定表");
+                    try { Type(form, "审定/表"); } catch (Exception ex) { c.Messages.Add(ex.Message); }
                     open = form.Visible;
                     form.Close();
                 })));
-                Assert.Equal(new[] { "请输入工作表名称！", "工作表“审定表”已存在，请重新输入！" }, c.Messages);
+                Assert.Equal(new[] { "请输入工作表名称！", "工作表“审定表”已存在，请重新输入！", "工作表名称不能超过31个字符，且不能含有 : \\ / ? * [ ]！" }, c.Messages);
                 Assert.True(open);
                 Assert.Equal(2, c.Saved().Worksheets.Count);
             }

@@ -14,12 +14,16 @@ namespace MiroLin.Tests
             {
                 XLWorkbook wb = Case.Workpaper("审定表", "明细表", "备用");
                 wb.Worksheet("备用").Visibility = XLWorksheetVisibility.Hidden;
+                // the catalog's last used row lists 备用 with a manual code
+                wb.Worksheet("底稿目录").Cell("B9").Clear();
+                wb.Worksheet("底稿目录").Cell("C8").Value = "备用";
+                wb.Worksheet("底稿目录").Cell("F8").Value = "M-3";
                 c.Open(wb);
                 Assert.Equal("悦审软件", c.Ribbon.Tabs[0].Label);
                 c.Click("button1");
                 IXLWorksheet dir = c.Saved().Worksheet("底稿目录");
                 Assert.Equal(new[] { "审定表", "明细表", "备用" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 3).GetString()));
-                Assert.Equal(new[] { "ZA01-01", "ZA01-02", "ZA01-03" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 4).GetString()));
+                Assert.Equal(new[] { "ZA01-01", "ZA01-02", "M-3" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 4).GetString()));
                 Assert.Equal(new[] { "是", "是", "否" }, Enumerable.Range(6, 3).Select(r => dir.Cell(r, 7).GetString()));
                 Assert.Equal("'明细表'!A1", dir.Cell(7, 3).GetHyperlink().InternalAddress);
                 // the settings of the first listed row (row 6) survive a refresh
