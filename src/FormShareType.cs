@@ -52,9 +52,9 @@ namespace MiroLin
         {
             rg.Font.Name = fs.Name;
             rg.Font.Size = fs.Size;
-            if (fs.Heght > 0)
+            if (fs.Height > 0)
             {
-                rg.RowHeight = fs.Heght;
+                rg.RowHeight = fs.Height;
             }
         }
     }

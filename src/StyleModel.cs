@@ -88,14 +88,14 @@ namespace MiroLin
             get { return _Size; }
             set { _Size = value; }
         }
-        private int _Heght;
+        private int _Height;
         /// <summary>
         /// 行高
         /// </summary>
-        public int Heght
+        public int Height
         {
-            get { return _Heght; }
-            set { _Heght = value; }
+            get { return _Height; }
+            set { _Height = value; }
         }
         #endregion
         #region 构造函数
@@ -103,9 +103,9 @@ namespace MiroLin
         {
             SetAllValue(name, size);
         }
-        public FontStyle(string name, int size, int heght)
+        public FontStyle(string name, int size, int height)
         {
-            SetAllValue(name, size, heght);
+            SetAllValue(name, size, height);
         }
         public FontStyle() { }
         #endregion
@@ -115,11 +115,11 @@ namespace MiroLin
             this.Name = name;
             this.Size = size;
         }
-        public void SetAllValue(string name, int size, int heght)
+        public void SetAllValue(string name, int size, int height)
         {
             this.Name = name;
             this.Size = size;
-            this.Heght = heght;
+            this.Height = height;
         }
         #endregion
     }
