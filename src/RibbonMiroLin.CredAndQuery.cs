@@ -62,7 +62,7 @@ namespace MiroLin
                 return;
             }
 
-            Excel.Range rang = Globals.ThisAddIn.Application.ActiveCell; //当前活动的单元格
+            Excel.Range activeCell = Globals.ThisAddIn.Application.ActiveCell; //当前活动的单元格
             try
             {
 
@@ -78,14 +78,14 @@ namespace MiroLin
                     Excel_EndRange = shtNow.Range["countDebit2"];
 
                     //当前单元格小于Grid005，或者大于countDebit 2的即不符合
-                    if (rang.Row <= Excel_BeginRange.Row || rang.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
+                    if (activeCell.Row <= Excel_BeginRange.Row || activeCell.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
                         return;
                 }
                 else if (shtNow.Name.Trim().Contains("细节测试(续)-检查表"))
                 {
                     Excel_BeginRange = shtNow.Range["Grid001"];
                     Excel_EndRange = shtNow.Range["countDebit"];
-                    if (rang.Row <= Excel_BeginRange.Row || rang.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
+                    if (activeCell.Row <= Excel_BeginRange.Row || activeCell.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
                         return;
                 }
                 else if (shtNow.Name.Trim().Contains("替代测试表"))
@@ -95,14 +95,14 @@ namespace MiroLin
 
                     Excel_BeginRange = shtNow.Range["Replace001"];
                     Excel_EndRange = shtNow.Range["CreTotalMoney"];
-                    if (rang.Row <= Excel_BeginRange.Row || rang.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
+                    if (activeCell.Row <= Excel_BeginRange.Row || activeCell.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
                         return;
                 }
                 else if (shtNow.Name.Trim().Contains("截止测试"))
                 {
                     Excel_BeginRange = shtNow.Range["jzcsbegin"];
                     Excel_EndRange = shtNow.Range["jzcsend"];
-                    if (rang.Row <= Excel_BeginRange.Row || rang.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
+                    if (activeCell.Row <= Excel_BeginRange.Row || activeCell.Row >= Excel_EndRange.Row || Excel_BeginRange.Row > Excel_EndRange.Row - 2)
                         return;
                 }
 
@@ -125,7 +125,7 @@ namespace MiroLin
                         mod.Name = dname == "" ? "" : dname.Split('-')[0].Trim();
                         mod.CredNo =dname == "" ? "" : dname.Split('-')[1].Trim();
                         credForm.listCred.Add(mod);
-                        if (rang.Row == i)
+                        if (activeCell.Row == i)
                         {
                             credForm._nowId = mod.Id;
                         }
@@ -149,8 +149,6 @@ namespace MiroLin
                 return;
             }
             sltRange = Globals.ThisAddIn.Application.ActiveCell;//活动单元格
-            int col = sltRange != null ? sltRange.MergeArea.Column : 0;
-
             if (sltRange != null)
             {
                 FormQueryData frm = new FormQueryData(tableName);

@@ -102,7 +102,7 @@ namespace MiroLin
                         WriteSheetSD(sheet, curYear, wpCode_Year);
                     }
                     WriteSheetSJBB(sheet);//后面会掉数据刷新等方法将此工作表改变，所以重新书写 资料版本号                    
-                    string tableNames; GetData_col.GetInstance().RefreshData(sheet, out tableNames);//刷新
+                    string refreshMsg; GetData_col.GetInstance().RefreshData(sheet, out refreshMsg);//刷新
                 }
                 try
                 {
@@ -240,31 +240,31 @@ namespace MiroLin
                 int index = 1;
                 if (!string.IsNullOrWhiteSpace(dr_word["dgbz"].ToString()))
                 {
-                    text.Append(GetSeqNim(index++));
+                    text.Append(GetSeqNum(index++));
                     text.AppendLine("、底稿备注：");
                     text.AppendLine(dr_word["dgbz"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr_word["plsx"].ToString()))
                 {
-                    text.Append(GetSeqNim(index++));
+                    text.Append(GetSeqNum(index++));
                     text.AppendLine("、建议披露事项：");
                     text.AppendLine(dr_word["plsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr_word["gzsx"].ToString()))
                 {
-                    text.Append(GetSeqNim(index++));
+                    text.Append(GetSeqNum(index++));
                     text.AppendLine("、提请关注事项：");
                     text.AppendLine(dr_word["gzsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr_word["gjsjsx"].ToString()))
                 {
-                    text.Append(GetSeqNim(index++));
+                    text.Append(GetSeqNum(index++));
                     text.AppendLine("、关键审计事项：");
                     text.AppendLine(dr_word["gjsjsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr_word["hlxfx"].ToString()))
                 {
-                    text.Append(GetSeqNim(index++));
+                    text.Append(GetSeqNum(index++));
                     text.AppendLine("、审计数的合理分析：");
                     text.AppendLine(dr_word["hlxfx"].ToString());
                 }

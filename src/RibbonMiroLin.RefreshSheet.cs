@@ -174,9 +174,9 @@ namespace MiroLin
 
             if (dbid > 0)
             {
-                for (int isheet = 1; isheet <= nowSheet.Comments.Count; isheet++)
+                for (int iComment = 1; iComment <= nowSheet.Comments.Count; iComment++)
                 {
-                    string stsComm = nowSheet.Comments[isheet].Text().Trim();
+                    string stsComm = nowSheet.Comments[iComment].Text().Trim();
                     //辅助处理多个批注时的问题
                     string[] sttComm = stsComm.Split('\n');
                     if (sttComm.Length > 1)
@@ -206,7 +206,7 @@ namespace MiroLin
                             string s = null;
                             try
                             {
-                                nowSheet.Comments[isheet].Parent.Value = "";
+                                nowSheet.Comments[iComment].Parent.Value = "";
                                 try { s = FindValue(stsComm2, dbid, year); } catch (Exception) when (stsComm2[2] == "资产负债表") { s = ""; }
                                 if (s == "" && stsComm2[2] == "资产负债表")
                                 {
@@ -223,7 +223,7 @@ namespace MiroLin
                             {
                                 s = ex.Message;
                             }
-                            nowSheet.Comments[isheet].Parent.Value = s;
+                            nowSheet.Comments[iComment].Parent.Value = s;
                         }
                     }
 
@@ -245,17 +245,17 @@ namespace MiroLin
         private static string FindValue_old(string[] stsComm, int dbid, int year)
         {
             string com = "";
-            string none = "";
+            string tidValue = "";
             com = "select tid_ws tid from adtb_reporttree b left join pro_SSPHBML c on b.parentid=c.id where b.name='{1}' and c.name='{0}'";
             int tidss = 0;
             if (stsComm[0] == "审定")
             {
-                none = DbHelper.GetDbScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), dbPathAdt);
-                tidss = none == "" ? 0 : Convert.ToInt32(none);
+                tidValue = DbHelper.GetDbScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), dbPathAdt);
+                tidss = tidValue == "" ? 0 : Convert.ToInt32(tidValue);
                 com = "select tid_sd tid from adtb_reporttree b left join pro_SSPHBML c on b.parentid=c.id where b.name='{1}' and c.name='{0}'";
             }
-            none = DbHelper.GetDbScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), dbPathAdt);
-            int tid = none == "" ? 0 : Convert.ToInt32(none);
+            tidValue = DbHelper.GetDbScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), dbPathAdt);
+            int tid = tidValue == "" ? 0 : Convert.ToInt32(tidValue);
 
             com = "select ColIndex from adtb_tableCell where tid={0}  and Value like '%{1}%'\r\n" +
             "and RowIndex=(select RowFixed from adtb_Table where tid={0}) and ColIndex in (select colIndex from adtb_tableColStyle where tid={0} and tag='数据') order by ColIndex";
@@ -276,8 +276,8 @@ namespace MiroLin
                     for (int i = 0; i < dtsd.Rows.Count; i++)
                     {
                         string stsd = dtsd.Rows[i]["Value"] == DBNull.Value ? "" : dtsd.Rows[i]["Value"].ToString().Trim();
-                        string sheetnament = (stsComm[4] == "上年" ? year - 1 : year).ToString();
-                        if (stsd.Contains(sheetnament))
+                        string yearText = (stsComm[4] == "上年" ? year - 1 : year).ToString();
+                        if (stsd.Contains(yearText))
                         {
                             int idx = dtsd.Rows[i]["ColIndex"] == DBNull.Value ? 0 : Convert.ToInt32(dtsd.Rows[i]["ColIndex"]);
                             DataRow dr = dt.NewRow();
@@ -321,7 +321,7 @@ namespace MiroLin
         private static string FindValue(string[] stsComm, int dbid, int year)
         {
             string com = "";
-            string none = "";
+            string tidValue = "";
             com = "select tid_ws tid from adtb_reporttree b left join pro_SSPHBML c on b.parentid=c.id where b.name='{1}' and c.name='{0}'";
             using (System.Data.SQLite.SQLiteConnection connection = LORVALIA.Help_SQLite.GetSQLiteConnection(dbPathAdt))
             {
@@ -330,18 +330,18 @@ namespace MiroLin
                 {
                     com = "select tid_sd tid from adtb_reporttree b left join pro_SSPHBML c on b.parentid=c.id where b.name='{1}' and c.name='{0}'";
                 }
-                none = Convert.ToString(LORVALIA.Help_SQLite.ExecuteScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), connection));
+                tidValue = Convert.ToString(LORVALIA.Help_SQLite.ExecuteScalar(string.Format(com, SqlText(stsComm[1]), SqlText(stsComm[2]), dbid), connection));
 
-                if (string.IsNullOrWhiteSpace(none))
+                if (string.IsNullOrWhiteSpace(tidValue))
                 {
                     throw new Exception(string.Format("未找到对应报表:{0}-{1}", stsComm[1], stsComm[2]));
                 }
 
-                int tid = string.IsNullOrWhiteSpace(none) ? 0 : Convert.ToInt32(none);
+                int tid = string.IsNullOrWhiteSpace(tidValue) ? 0 : Convert.ToInt32(tidValue);
 
-                int iNextYear = year;
+                int iTargetYear = year;
                 if (stsComm[4] == "上年")
-                    iNextYear -= 1;
+                    iTargetYear -= 1;
 
                 com = "select value,rowindex,colindex from adtb_TableCell where trim(value)='{1}' and colindex in (select colindex from adtb_TableColStyle where tag='索引' and tid ={0}) and tid={0}";
                 DataTable dt = LORVALIA.Help_SQLite.ExecuteDataTable(string.Format(com, tid, SqlText(stsComm[3])), connection);
@@ -383,7 +383,7 @@ namespace MiroLin
                 {
                     com = Convert.ToString(item["value"]);
 
-                    if (com.Contains(iNextYear.ToString()))
+                    if (com.Contains(iTargetYear.ToString()))
                     {
                         colindex2 = Convert.ToInt32(item["colindex"]);
                         break;
@@ -414,8 +414,8 @@ namespace MiroLin
         public static bool WorkPaperLockState(string WorkPaperCode)
         {
             string com = "select lock from adtb_WorkPaper where WorkPaperCode='" + SqlText(WorkPaperCode) + "'";
-            string none = DbHelper.GetDbScalar(com, dbPathAdt);
-            if (none == "" || none == "0")
+            string lockValue = DbHelper.GetDbScalar(com, dbPathAdt);
+            if (lockValue == "" || lockValue == "0")
             {
                 //未锁定
                 return false;
@@ -475,9 +475,9 @@ namespace MiroLin
 
                 #region 刷新数据
 
-                string ss = "";
+                string refreshMsg = "";
                 LORVALIA.GetData_col.GetInstance().b_isRefresh = true;
-                LORVALIA.GetData_col.GetInstance().RefreshData(nowsheet, out ss);
+                LORVALIA.GetData_col.GetInstance().RefreshData(nowsheet, out refreshMsg);
                 #endregion 刷新数据
 
 

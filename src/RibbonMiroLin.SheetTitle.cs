@@ -193,8 +193,7 @@ namespace MiroLin
                     string tmpStr = (string)(rg.Value == null ? "" : rg.Value.ToString());
                     if (tmpStr == nowSheet.Name)
                     {
-                        string tmpStr2 = (string)(sheetDig.get_Range("D" + i, Missing.Value).Value == null ? "" : sheetDig.get_Range("D" + i, Missing.Value).Value.ToString());
-                        wpNum = tmpStr2;
+                        wpNum = (string)(sheetDig.get_Range("D" + i, Missing.Value).Value == null ? "" : sheetDig.get_Range("D" + i, Missing.Value).Value.ToString());
                         break;
                     }
                 }

@@ -27,14 +27,14 @@ namespace MiroLin
             {
                 return "底稿目录工作表不存在在,底稿目录刷新失败!";
             }
-            List<clsSheetModel> IslstSheetModelsInfo = new List<clsSheetModel>();
+            List<clsSheetModel> lstSheetModelsInfo = new List<clsSheetModel>();
 
             if (sheetHomePage.UsedRange.Rows.Count >= 8)
             {
 
                 for (int rowi = 6; rowi <= sheetHomePage.UsedRange.Rows.Count; rowi++)
                 {
-                    clsSheetModel sheetMoudel = new clsSheetModel();
+                    clsSheetModel sheetModel = new clsSheetModel();
 
                     String m_strSheetName = sheetHomePage.get_Range("C" + rowi).Value != null ? sheetHomePage.get_Range("C" + rowi).Value.ToString() : "";            //工作薄名称
 
@@ -45,10 +45,10 @@ namespace MiroLin
 
                     String m_strIsCode = sheetHomePage.get_Range("E" + rowi).Value != null ? sheetHomePage.get_Range("E" + rowi).Value.ToString() : "";
                     String m_strCodebySg = sheetHomePage.get_Range("F" + rowi).Value != null ? sheetHomePage.get_Range("F" + rowi).Value.ToString() : "";
-                    sheetMoudel.m_strSheetName = m_strSheetName.Trim();
-                    sheetMoudel.m_strIsCode = m_strIsCode;
-                    sheetMoudel.m_strCodebySg = m_strCodebySg;
-                    IslstSheetModelsInfo.Add(sheetMoudel);
+                    sheetModel.m_strSheetName = m_strSheetName.Trim();
+                    sheetModel.m_strIsCode = m_strIsCode;
+                    sheetModel.m_strCodebySg = m_strCodebySg;
+                    lstSheetModelsInfo.Add(sheetModel);
                 }
 
                 sheetHomePage.Range["B8", "G" + sheetHomePage.UsedRange.Rows.Count].EntireRow.Delete(XlDeleteShiftDirection.xlShiftUp);
@@ -63,7 +63,7 @@ namespace MiroLin
             deleteRange.Interior.Color = ColorTranslator.ToOle(Color.White);
 
             //判断工作表数量
-            int IisheetCount = 0;
+            int iSheetCount = 0;
             for (int Sheetsi = 1; Sheetsi <= sheets.Count; Sheetsi++)
             {
                 Worksheet sheetElement = sheets[Sheetsi];
@@ -71,19 +71,19 @@ namespace MiroLin
                 {
                     if (sheetElement.Name != "底稿目录")
                     {
-                        IisheetCount++;
+                        iSheetCount++;
                     } 
                 }
             }
             //产生底稿目录模板的行数
-            for (int i = 1; i <= IisheetCount - 2; i++)
+            for (int i = 1; i <= iSheetCount - 2; i++)
             { 
                 Range lastRow = sheetHomePage.Rows[7] as Range;
                 lastRow.EntireRow.Insert(XlDirection.xlDown, XlInsertFormatOrigin.xlFormatFromLeftOrAbove);
             }
           
 
-            IisheetCount = 1;
+            iSheetCount = 1;
             //满足条件的工作薄写入底稿目录
             string strIsVisible = "是";
             int iCodeNum = 0;
@@ -109,36 +109,36 @@ namespace MiroLin
                         }
                     }                 
 
-                    WorkPaperCode = WorkPaperCode.Contains('}') ? WorkPaperCode = WorkPaperCode.Split(new char[] { '}' })[1] : WorkPaperCode;
+                    WorkPaperCode = WorkPaperCode.Contains('}') ? WorkPaperCode.Split(new char[] { '}' })[1] : WorkPaperCode;
 
                     if (sheetElement.Visible == XlSheetVisibility.xlSheetVisible || blAll)
                     {
-                        sheetHomePage.get_Range("G" + (IisheetCount + 5)).Value = strIsVisible;
-                        sheetHomePage.get_Range("B" + (IisheetCount + 5)).Value = IisheetCount;
-                        sheetHomePage.get_Range("C" + (IisheetCount + 5)).Value = sheetElement.Name;
-                        sheetHomePage.get_Range("D" + (IisheetCount + 5)).NumberFormatLocal = "@";
+                        sheetHomePage.get_Range("G" + (iSheetCount + 5)).Value = strIsVisible;
+                        sheetHomePage.get_Range("B" + (iSheetCount + 5)).Value = iSheetCount;
+                        sheetHomePage.get_Range("C" + (iSheetCount + 5)).Value = sheetElement.Name;
+                        sheetHomePage.get_Range("D" + (iSheetCount + 5)).NumberFormatLocal = "@";
 
 
-                        clsSheetModel sheetMode = null;
-                        for (int i = 0; i < IslstSheetModelsInfo.Count; i++)
+                        clsSheetModel sheetModel = null;
+                        for (int i = 0; i < lstSheetModelsInfo.Count; i++)
                         {
-                            if (IslstSheetModelsInfo[i].m_strSheetName == sheetElement.Name)
+                            if (lstSheetModelsInfo[i].m_strSheetName == sheetElement.Name)
                             {
-                                sheetMode = IslstSheetModelsInfo[i];
+                                sheetModel = lstSheetModelsInfo[i];
                                 break;
                             }
                         }
 
                         if (sheetElement.Name == "审计程序" || sheetElement.Name == "风险识别及测试情况")
                         {
-                            sheetHomePage.get_Range("D" + (IisheetCount + 5)).Value = WorkPaperCode;
-                            sheetHomePage.get_Range("E" + (IisheetCount + 5)).Value = "编号";
+                            sheetHomePage.get_Range("D" + (iSheetCount + 5)).Value = WorkPaperCode;
+                            sheetHomePage.get_Range("E" + (iSheetCount + 5)).Value = "编号";
                         }
                         else
                         {
-                            if (sheetMode != null)
+                            if (sheetModel != null)
                             {
-                                string m_strIsCode = sheetMode.m_strIsCode;
+                                string m_strIsCode = sheetModel.m_strIsCode;
                                 if (string.IsNullOrEmpty(m_strIsCode))
                                 {
                                     m_strIsCode = "编号";
@@ -149,14 +149,14 @@ namespace MiroLin
                                     m_strIsCode = "不编号";
                                 }
 
-                                sheetHomePage.get_Range("E" + (IisheetCount + 5)).Value = m_strIsCode;
-                                sheetHomePage.get_Range("F" + (IisheetCount + 5)).Value = sheetMode.m_strCodebySg;
+                                sheetHomePage.get_Range("E" + (iSheetCount + 5)).Value = m_strIsCode;
+                                sheetHomePage.get_Range("F" + (iSheetCount + 5)).Value = sheetModel.m_strCodebySg;
 
-                                object tHomePageCode = sheetHomePage.get_Range("F" + (IisheetCount + 5)).Value;  //当前工作表编号
+                                object tHomePageCode = sheetHomePage.get_Range("F" + (iSheetCount + 5)).Value;  //当前工作表编号
 
-                                if (!string.IsNullOrEmpty(sheetMode.m_strCodebySg))
+                                if (!string.IsNullOrEmpty(sheetModel.m_strCodebySg))
                                 {
-                                    sheetHomePage.get_Range("D" + (IisheetCount + 5)).Value = tHomePageCode.ToString();
+                                    sheetHomePage.get_Range("D" + (iSheetCount + 5)).Value = tHomePageCode.ToString();
 
                                 }
                                 else
@@ -164,11 +164,11 @@ namespace MiroLin
                                     if (m_strIsCode.Trim() == "编号")
                                     {
                                         iCodeNum++;
-                                        sheetHomePage.get_Range("D" + (IisheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
+                                        sheetHomePage.get_Range("D" + (iSheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
                                     }
                                     else if (m_strIsCode == "同上编号")
                                     {
-                                        sheetHomePage.get_Range("D" + (IisheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
+                                        sheetHomePage.get_Range("D" + (iSheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
                                     }
                                 }
                             }
@@ -179,20 +179,20 @@ namespace MiroLin
                                 {
                                     m_strIsCode = "不编号";
                                 }
-                                sheetHomePage.get_Range("E" + (IisheetCount + 5)).Value = m_strIsCode;
+                                sheetHomePage.get_Range("E" + (iSheetCount + 5)).Value = m_strIsCode;
                                 if (m_strIsCode.Trim() == "编号")
                                 {
                                     iCodeNum++;
-                                    sheetHomePage.get_Range("D" + (IisheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
+                                    sheetHomePage.get_Range("D" + (iSheetCount + 5)).Value = WorkPaperCode + "-" + iCodeNum.ToString("00");
                                 }
                             }
                         }
 
 
-                        sheetHomePage.Hyperlinks.Add(sheetHomePage.get_Range("C" + (IisheetCount + 5)), "#'" + sheetElement.Name.Replace("'", "''") + "'!A1",
+                        sheetHomePage.Hyperlinks.Add(sheetHomePage.get_Range("C" + (iSheetCount + 5)), "#'" + sheetElement.Name.Replace("'", "''") + "'!A1",
                                          Type.Missing, Type.Missing, Type.Missing);
-                        sheetHomePage.get_Range("C" + (IisheetCount + 5)).Font.Size = 10;
-                        IisheetCount++;
+                        sheetHomePage.get_Range("C" + (iSheetCount + 5)).Font.Size = 10;
+                        iSheetCount++;
                     }
                 }
             }

@@ -80,9 +80,9 @@ namespace MiroLin
                                 {
                                     FillValue = (YSP.GetSubJEByName(valTxt.Substring(1, valTxt.Length - 1), f.BPID, f.EPID, f.DType)).ToString("N2");
                                 }
-                                catch (Exception sex)
+                                catch (Exception ex)
                                 {
-                                    FillValue = sex.Message;
+                                    FillValue = ex.Message;
                                 }
                                 ws.Range[strCl + i].Value = FillValue;
                             }
@@ -111,9 +111,9 @@ namespace MiroLin
                                 {
                                     FillValue = (YSP.GetSubJEByName(valTxt.Substring(1, valTxt.Length - 1), f.BPID, f.EPID, f.DType)).ToString("N2");
                                 }
-                                catch (Exception sex)
+                                catch (Exception ex)
                                 {
-                                    FillValue = sex.Message;
+                                    FillValue = ex.Message;
                                 }
                                 ws.Range[LORVALIA.GetData_col.GetInstance().ExcelColIndexToChar(i) + Rw].Value = FillValue;
                             }

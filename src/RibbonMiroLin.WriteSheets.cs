@@ -49,13 +49,13 @@ where A.WorkPaperCode='{0}' order by C.code limit 6";
                     }
                     for (int i = 0; i < minCol; i++)
                     {
-                        curCol = ((char)((int)sjmbColumn + i + 64)).ToString();
+                        curCol = ((char)(sjmbColumn + i + 64)).ToString();
                         for (int j = sjmbRow; j < 14; j++)
                         {
                             nowRange = nowSheet.get_Range(curCol + j);
                             nowRange.set_Value(Type.Missing, null);
                         }
-                        nowRange = nowSheet.get_Range(((char)((int)sjmbColumn - 2 + 64)).ToString() + (sjmbRow + 2 + i));
+                        nowRange = nowSheet.get_Range(((char)(sjmbColumn - 2 + 64)).ToString() + (sjmbRow + 2 + i));
                         nowRange.set_Value(Type.Missing, null);
                     }
 
@@ -64,14 +64,14 @@ where A.WorkPaperCode='{0}' order by C.code limit 6";
                     minRow = minRow > 6 ? 6 : minRow;
                     for (int i = 0; i < minRow; i++)
                     {
-                        curCol = ((char)((int)sjmbColumn + i + 64)).ToString();
+                        curCol = ((char)(sjmbColumn + i + 64)).ToString();
                         nowRange = nowSheet.get_Range(curCol + sjmbRow);
                         nowRange.set_Value(Type.Missing, dt.Rows[i]["code"]);
                         nowRange = nowSheet.get_Range(curCol + (sjmbRow + 1));
                         nowRange.set_Value(Type.Missing, dt.Rows[i]["name"]);
-                        nowRange = nowSheet.get_Range(((char)((int)sjmbColumn - 2 + 64)).ToString() + (sjmbRow + 2 + i));
+                        nowRange = nowSheet.get_Range(((char)(sjmbColumn - 2 + 64)).ToString() + (sjmbRow + 2 + i));
                         nowRange.set_Value(Type.Missing, dt.Rows[i]["code"]);
-                        nowRange = nowSheet.get_Range(((char)((int)sjmbColumn - 1 + 64)).ToString() + (sjmbRow + 2 + i));
+                        nowRange = nowSheet.get_Range(((char)(sjmbColumn - 1 + 64)).ToString() + (sjmbRow + 2 + i));
                         nowRange.set_Value(Type.Missing, dt.Rows[i]["content"]);
                         nowRange = nowSheet.get_Range(curCol + (sjmbRow + 2 + i));
                         nowRange.set_Value(Type.Missing, "√");
@@ -105,31 +105,31 @@ and a.id=b.WorkpaperID";
                     int nowIndex = 1;
                     if (!string.IsNullOrWhiteSpace(dr["dgbz"].ToString()))
                     {
-                        infoStr.Append(GetSeqNim(nowIndex++));
+                        infoStr.Append(GetSeqNum(nowIndex++));
                         infoStr.AppendLine("、底稿备注：");
                         infoStr.AppendLine(dr["dgbz"].ToString());
                     }
                     if (!string.IsNullOrWhiteSpace(dr["plsx"].ToString()))
                     {
-                        infoStr.Append(GetSeqNim(nowIndex++));
+                        infoStr.Append(GetSeqNum(nowIndex++));
                         infoStr.AppendLine("、建议披露事项：");
                         infoStr.AppendLine(dr["plsx"].ToString());
                     }
                     if (!string.IsNullOrWhiteSpace(dr["gzsx"].ToString()))
                     {
-                        infoStr.Append(GetSeqNim(nowIndex++));
+                        infoStr.Append(GetSeqNum(nowIndex++));
                         infoStr.AppendLine("、提请关注事项：");
                         infoStr.AppendLine(dr["gzsx"].ToString());
                     }
                     if (!string.IsNullOrWhiteSpace(dr["gjsjsx"].ToString()))
                     {
-                        infoStr.Append(GetSeqNim(nowIndex++));
+                        infoStr.Append(GetSeqNum(nowIndex++));
                         infoStr.AppendLine("、关键审计事项：");
                         infoStr.AppendLine(dr["gjsjsx"].ToString());
                     }
                     if (!string.IsNullOrWhiteSpace(dr["hlxfx"].ToString()))
                     {
-                        infoStr.Append(GetSeqNim(nowIndex++));
+                        infoStr.Append(GetSeqNum(nowIndex++));
                         infoStr.AppendLine("、审计数的合理分析：");
                         infoStr.AppendLine(dr["hlxfx"].ToString());
                     }
@@ -156,7 +156,7 @@ left outer join adtb_AuditMethod_Target C on A.id=C.amid
 left outer join adtb_AuditTarget D on C.tid=D.id
 where B.WorkPaperCode='{0}'
 order by A.AMTId,A.Selected,A.id";
-                DataTable dtMethodTagrte = DbHelper.GetDbDataTable(string.Format(sql, EscapeSqlValue(WorkPaperCode)), dbPathAdt);
+                DataTable dtMethodTarget = DbHelper.GetDbDataTable(string.Format(sql, EscapeSqlValue(WorkPaperCode)), dbPathAdt);
 
                 for (int m = 0; m < 2; m++)
                 {
@@ -175,10 +175,10 @@ order by A.AMTId,A.Selected,A.id";
                             if (Selected == 1)
                             {
                                 DataRow ndr = dtGrid.NewRow();
-                                if (dtMethodTagrte != null && dtMethodTagrte.Rows.Count > 0)
+                                if (dtMethodTarget != null && dtMethodTarget.Rows.Count > 0)
                                 {
                                     string v = "";
-                                    foreach (DataRow tdr in dtMethodTagrte.Select("id=" + id))
+                                    foreach (DataRow tdr in dtMethodTarget.Select("id=" + id))
                                     {
                                         v += tdr["code"] == DBNull.Value ? "" : tdr["code"].ToString().Trim();
                                     }
@@ -194,10 +194,10 @@ order by A.AMTId,A.Selected,A.id";
                             {
                                 int id = dr["Id"] == DBNull.Value ? 0 : Convert.ToInt32(dr["Id"]);
                                 DataRow ndr = dtGrid.NewRow();
-                                if (dtMethodTagrte != null)
+                                if (dtMethodTarget != null)
                                 {
                                     string v = "";
-                                    foreach (DataRow tdr in dtMethodTagrte.Select("id=" + id))
+                                    foreach (DataRow tdr in dtMethodTarget.Select("id=" + id))
                                     {
                                         v += tdr["code"] == DBNull.Value ? "" : tdr["code"].ToString().Trim();
                                     }
@@ -337,7 +337,7 @@ where F.WorkPaperCode='{0}'";
             return errRet;
         }
 
-        private static string GetSeqNim(int ID)
+        private static string GetSeqNum(int ID)
         {
             switch (ID)
             {
@@ -397,31 +397,31 @@ and a.id=b.WorkpaperID";
                 int nowIndex = 1;
                 if (!string.IsNullOrWhiteSpace(dr["dgbz"].ToString()))
                 {
-                    infoStr.Append(GetSeqNim(nowIndex++));
+                    infoStr.Append(GetSeqNum(nowIndex++));
                     infoStr.AppendLine("、底稿备注：");
                     infoStr.AppendLine(dr["dgbz"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr["plsx"].ToString()))
                 {
-                    infoStr.Append(GetSeqNim(nowIndex++));
+                    infoStr.Append(GetSeqNum(nowIndex++));
                     infoStr.AppendLine("、建议披露事项：");
                     infoStr.AppendLine(dr["plsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr["gzsx"].ToString()))
                 {
-                    infoStr.Append(GetSeqNim(nowIndex++));
+                    infoStr.Append(GetSeqNum(nowIndex++));
                     infoStr.AppendLine("、提请关注事项：");
                     infoStr.AppendLine(dr["gzsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr["gjsjsx"].ToString()))
                 {
-                    infoStr.Append(GetSeqNim(nowIndex++));
+                    infoStr.Append(GetSeqNum(nowIndex++));
                     infoStr.AppendLine("、关键审计事项：");
                     infoStr.AppendLine(dr["gjsjsx"].ToString());
                 }
                 if (!string.IsNullOrWhiteSpace(dr["hlxfx"].ToString()))
                 {
-                    infoStr.Append(GetSeqNim(nowIndex++));
+                    infoStr.Append(GetSeqNum(nowIndex++));
                     infoStr.AppendLine("、审计数的合理分析：");
                     infoStr.AppendLine(dr["hlxfx"].ToString());
                 }
@@ -581,10 +581,10 @@ and a.id=b.WorkpaperID";
                 try
                 {
                     Worksheet newpasteSheet = null;
-                    string temlpatefilePath = RibbonMiroLin.dbPathServer.Substring(0,
+                    string templateFilePath = RibbonMiroLin.dbPathServer.Substring(0,
                         RibbonMiroLin.dbPathServer.LastIndexOf('\\'))
                      + "\\ModelData\\EXCEL导入模板\\审计调整.xlsx";
-                    wbXls = Globals.ThisAddIn.Application.Workbooks.Open(temlpatefilePath);
+                    wbXls = Globals.ThisAddIn.Application.Workbooks.Open(templateFilePath);
                     Worksheet ws = wbXls.Sheets["审计调整"] as Worksheet;
                     ws.Visible = XlSheetVisibility.xlSheetVisible;
                     ws.Copy(Type.Missing, nowSheet);

@@ -164,7 +164,7 @@ namespace MiroLin
             //将Manifest的值取出来，由于刷新程序有一个以'|'分隔的补充参数，将参数过滤掉
             if (StrLocalPath.IndexOf('|') != -1)
             {
-                StrLocalPath = StrLocalPath = StrLocalPath.Substring(0, StrLocalPath.IndexOf('|'));
+                StrLocalPath = StrLocalPath.Substring(0, StrLocalPath.IndexOf('|'));
             }
 
             VSTOFolder = System.IO.Path.GetDirectoryName(StrLocalPath);
@@ -190,7 +190,7 @@ namespace MiroLin
                 {
                     try
                     {
-                        dbPathServerVer = Convert.ToString(Help_SQLite.ExecuteScalar("select value from sys_params where key='VerCode_db'", dbPathServer)); ;
+                        dbPathServerVer = Convert.ToString(Help_SQLite.ExecuteScalar("select value from sys_params where key='VerCode_db'", dbPathServer));
 
                         string autoRef = Help_SQLite.ExecuteScalar("select value from sys_params where key='AutoRefresh'", dbPathServer).ToString();
                         int iAutoRef = 0;
@@ -327,14 +327,12 @@ where WorkpaperCode='{0}' and  (status is null or status='')";
             int hwnd = FindWindow(null, "悦审软件");//查找"悦审软件"的窗口 
             if (hwnd != 0)
             {
-                byte[] paramData; 
-                paramData = Encoding.Default.GetBytes(msg);
-                int length = paramData.Length;
+                byte[] paramData = Encoding.Default.GetBytes(msg);
 
                 COPYDATASTRUCT cds; 
                 cds.dwData =(IntPtr)100;
                 cds.lpData = msg; 
-                cds.cbData = length + 1; 
+                cds.cbData = paramData.Length + 1; 
                 SendMessage(hwnd, WM_COPYDATA, 0, ref cds);
 
                 SetForegroundWindow(ps1[0].MainWindowHandle);
