@@ -13,23 +13,23 @@ namespace MiroLin.LORVALIA
         /// <param name="con">帐套库连接</param>
         /// <param name="b_begin">是否早于本年首个期间</param>
         /// <param name="BPeriodID_tmp">开始期间ID</param>
-        /// <param name="EPreiodID_tmp">结束期间ID</param>
+        /// <param name="EPeriodID_tmp">结束期间ID</param>
         /// <param name="_year">年度</param>
         /// <param name="InitYear_tmp">帐套启用年度</param>
         /// <param name="dt_startDate">期间表(periodid,year,period)</param>
         /// <param name="dt_AstCT">各科目的辅助核算类别(classid,cName,subjectid)</param>
         /// <param name="dt_AstInfo">分录的辅助核算(itemid,classid,datavalue)</param>
         /// <returns>astname,bbala(期初余额，按科目方向),sumdebit,sumcredit(本期发生),ysumdebit,ysumcredit(本年累计)；科目无辅助核算时为null</returns>
-        public DataTable GetYuErBiao_Ast(string subjectid, SQLiteConnection con, bool b_begin, int BPeriodID_tmp, int EPreiodID_tmp, int _year, int InitYear_tmp, DataTable dt_startDate, DataTable dt_AstCT, DataTable dt_AstInfo)
+        public DataTable GetYuErBiao_Ast(string subjectid, SQLiteConnection con, bool b_begin, int BPeriodID_tmp, int EPeriodID_tmp, int _year, int InitYear_tmp, DataTable dt_startDate, DataTable dt_AstCT, DataTable dt_AstInfo)
         {
             if (dt_AstCT.Select("subjectid=" + subjectid).Length == 0)
             {
                 return null;
             }
             string bWhere = "ci.periodid<" + BPeriodID_tmp + (b_begin ? " and (ci.credid%2=0 or ci.credid>0)" : "");
-            string sWhere = "ci.periodid between " + BPeriodID_tmp + " and " + EPreiodID_tmp + (b_begin ? " or (ci.periodid%2!=0 and ci.periodid<0)" : "");
-            string yWhere = _year == InitYear_tmp ? "(ci.credid%2!=0 or ci.credid>0) and ci.periodid<=" + EPreiodID_tmp
-                : "ci.periodid between " + dt_startDate.Select("year=" + _year + " and period=1")[0]["periodid"] + " and " + EPreiodID_tmp;
+            string sWhere = "ci.periodid between " + BPeriodID_tmp + " and " + EPeriodID_tmp + (b_begin ? " or (ci.periodid%2!=0 and ci.periodid<0)" : "");
+            string yWhere = _year == InitYear_tmp ? "(ci.credid%2!=0 or ci.credid>0) and ci.periodid<=" + EPeriodID_tmp
+                : "ci.periodid between " + dt_startDate.Select("year=" + _year + " and period=1")[0]["periodid"] + " and " + EPeriodID_tmp;
             string sql = "select cn.name astname"
                 + ",sum(case when " + bWhere + " then (case when ci.isdebit=1 then 1 else -1 end)*(ifnull(ci.debit,0)-ifnull(ci.credit,0)) else 0 end)/100.0 bbala"
                 + ",sum(case when " + sWhere + " then ci.debit else 0 end)/100.0 sumdebit,sum(case when " + sWhere + " then ci.credit else 0 end)/100.0 sumcredit"

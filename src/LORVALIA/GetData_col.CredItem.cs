@@ -24,13 +24,13 @@ namespace MiroLin.LORVALIA
                 { throw new Exception("未找到对应科目：" + subName); }
 
                 sql = "select periodid,year,period from BD_Period where yearPeriod in ({0}{2},{1}{3}) ";
-                DataTable dt1 = Help_SQLite.ExecuteDataTable(string.Format(sql, bDate.Year, eDate.Year, bDate.Month.ToString("00"), eDate.Month.ToString("00")),
+                DataTable dtPeriod = Help_SQLite.ExecuteDataTable(string.Format(sql, bDate.Year, eDate.Year, bDate.Month.ToString("00"), eDate.Month.ToString("00")),
                     conn);
-                DataRow[] drs = dt1.Select(string.Format("year={0} and period={1}", bDate.Year, bDate.Month));
+                DataRow[] drs = dtPeriod.Select(string.Format("year={0} and period={1}", bDate.Year, bDate.Month));
                 if (drs.Length == 0) { throw new Exception("未找到对应期间：" + bDate.ToString("yyyy-MM")); }
                 int bpid = Convert.ToInt32(drs[0]["periodid"]);
 
-                drs = dt1.Select(string.Format("year={0} and period={1}", eDate.Year, eDate.Month));
+                drs = dtPeriod.Select(string.Format("year={0} and period={1}", eDate.Year, eDate.Month));
                 if (drs.Length == 0) { throw new Exception("未找到对应期间：" + eDate.ToString("yyyy-MM")); }
                 int epid = Convert.ToInt32(drs[0]["periodid"]);
 
@@ -75,7 +75,7 @@ namespace MiroLin.LORVALIA
             {
                 conn.Open();
                 //找到该会计科目的ID
-                string _sql = null;
+                string subIds = null;
                 using (SQLiteConnection adtconn = Help_SQLite.GetSQLiteConnection(RibbonMiroLin.dbPathAdt))
                 {
                     adtconn.Open();
@@ -88,9 +88,9 @@ namespace MiroLin.LORVALIA
                     if (dsub.Rows.Count == 0) throw new Exception("未找到对应明细科目：" + subid);
                     foreach (DataRow row in dsub.Rows)
                     {
-                        _sql = _sql + Convert.ToInt64(row["subid"]) + ",";
+                        subIds = subIds + Convert.ToInt64(row["subid"]) + ",";
                     }
-                    _sql = _sql.Substring(0, _sql.Length - 1);
+                    subIds = subIds.Substring(0, subIds.Length - 1);
 
                     adtconn.Close();
                 }
@@ -98,7 +98,7 @@ namespace MiroLin.LORVALIA
                 Help_SQLite.ExecuteNonQuery(new List<string>()
                 {
                     "create table temp.subTmp(subjectid int)",
-                    "insert into subTmp select subjectid from bd_subject where dsubid in ("+_sql+") and isdetail=1",
+                    "insert into subTmp select subjectid from bd_subject where dsubid in ("+subIds+") and isdetail=1",
 
                     //------------新建temp库中的临时表
                     "create table temp.tmpItm(credid int,itemid int,periodid int,billdate varchar(50),credtypeid int,credno varchar(50),debit double,credit double,brief varchar)",

@@ -205,12 +205,12 @@ namespace MiroLin.LORVALIA
                         }
 
                         //最后一列
-                        int lastcnclOrder = _sheet.UsedRange.Cells[1, _sheet.UsedRange.Columns.Count].Column;    //已用区域最后一列的列号
+                        int lastColIndex = _sheet.UsedRange.Cells[1, _sheet.UsedRange.Columns.Count].Column;    //已用区域最后一列的列号
 
                         //删除旧数据
                         if (comment_start_row + 1 <= xmEnd_Row - 1)
                         {
-                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[xmEnd_Row - 1, lastcnclOrder]].Delete();
+                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[xmEnd_Row - 1, lastColIndex]].Delete();
                         }
 
                         //获取科目的截至性测试数据
@@ -325,14 +325,14 @@ namespace MiroLin.LORVALIA
 
                         if (dra.Length > 1)
                         {
-                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[comment_start_row + dra.Length - 1, lastcnclOrder]].Select();
-                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[comment_start_row + dra.Length - 1, lastcnclOrder]].Insert(Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftDown);
+                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[comment_start_row + dra.Length - 1, lastColIndex]].Select();
+                            _sheet.Range[_sheet.Cells[comment_start_row + 1, 1], _sheet.Cells[comment_start_row + dra.Length - 1, lastColIndex]].Insert(Microsoft.Office.Interop.Excel.XlInsertShiftDirection.xlShiftDown);
                         }
 
                         //comment_start_row   计数(插入范围):不包括标题行
                         //xmEnd_Row           计数(项目结束):包括标题行
-                        int commentcnclOrder = _sheet.Comments[i].Parent.Column;
-                        _sheet.Range[_sheet.Cells[comment_start_row, commentcnclOrder], _sheet.Cells[comment_start_row + dra.Length - 1, commentcnclOrder + 5]].Value = ret;  //2013格式
+                        int commentColIndex = _sheet.Comments[i].Parent.Column;
+                        _sheet.Range[_sheet.Cells[comment_start_row, commentColIndex], _sheet.Cells[comment_start_row + dra.Length - 1, commentColIndex + 5]].Value = ret;  //2013格式
                     }
                     catch (Exception ex)
                     {

@@ -327,14 +327,14 @@ namespace MiroLin.LORVALIA
 
                     blnnextyear = false;
                     string upsql = "select subjectid,allsubname,isglf,glfType from bd_subject ;\r\n select id,isglf,glfType from bd_classContent where ifnull(isglf,0)=1"; dsSub = Help_SQLite.ExecuteDataset(upsql, conn);
-                    var ayrsql = new List<string>();
+                    var arysql = new List<string>();
 
                     if (_sp.IncludeFSE)
                     {
 
-                        var dateBegin = YSParamer.GetInstance().ProEndDate;
+                        var dateEnd = YSParamer.GetInstance().ProEndDate;
                         var isAllsub = false;
-                        string subjectid = string.Empty;
+                        string topSubcodes = string.Empty;
                         if (_sp.AllSub == "是")
                         {
                             isAllsub = true;
@@ -344,23 +344,23 @@ namespace MiroLin.LORVALIA
                         {
                             foreach (var itm in ListTop)
                             {
-                                if (subjectid.Length > 0) subjectid += ",";
-                                subjectid += "'" + itm + "'";
+                                if (topSubcodes.Length > 0) topSubcodes += ",";
+                                topSubcodes += "'" + itm + "'";
                             }
                         }
-                        ayrsql.Add("create table temp.kmfse_mx(sid integer primary key,subcode varchar(50),isdebit int,slv int,isdetail int" + createFzSql.ToString() + ")");
-                        ayrsql.Add("create table temp.kmfse_fz(sid int,dvid int,clsid int" + createFzSql.ToString() + ")");
-                        ayrsql.Add(@"drop table if exists bd_itm_class_tmp;");
-                        ayrsql.Add(@"create table temp.bd_itm_class_tmp(itemid int,datavalue int,clsid int);");
-                        ayrsql.Add(@"insert into bd_itm_class_tmp select itemid,cc.datavalue,cc.classid from  bd_creditem_class cc left join bd_sub_class sc on cc.subjectid=sc.subjectid and cc.classid=sc.classid where sc.selected=1;");
-                        ayrsql.Add(@"create index index_bd_itm_class_tmp_subid on bd_itm_class_tmp(itemid);");
+                        arysql.Add("create table temp.kmfse_mx(sid integer primary key,subcode varchar(50),isdebit int,slv int,isdetail int" + createFzSql.ToString() + ")");
+                        arysql.Add("create table temp.kmfse_fz(sid int,dvid int,clsid int" + createFzSql.ToString() + ")");
+                        arysql.Add(@"drop table if exists bd_itm_class_tmp;");
+                        arysql.Add(@"create table temp.bd_itm_class_tmp(itemid int,datavalue int,clsid int);");
+                        arysql.Add(@"insert into bd_itm_class_tmp select itemid,cc.datavalue,cc.classid from  bd_creditem_class cc left join bd_sub_class sc on cc.subjectid=sc.subjectid and cc.classid=sc.classid where sc.selected=1;");
+                        arysql.Add(@"create index index_bd_itm_class_tmp_subid on bd_itm_class_tmp(itemid);");
 
-                        ayrsql.Add(@"create table temp.bd_subtmp(subjectid int,isdebit int);");
+                        arysql.Add(@"create table temp.bd_subtmp(subjectid int,isdebit int);");
                         if (isAllsub || ListTop.Count > 0)
                         {
-                            ayrsql.Add("insert into bd_subtmp select subjectid,isdebit from bd_subject where " + (isAllsub ? "" : string.Format(" substr(subcode,1,{0}) in ({1}) and ", ListTop[0].Length, subjectid)) + " isdetail=1");
-                            ayrsql.Add("drop index if exists index_bd_subtmp_subid_tmp");
-                            ayrsql.Add("create index index_bd_subtmp_subid_tmp on bd_subtmp(subjectid)");
+                            arysql.Add("insert into bd_subtmp select subjectid,isdebit from bd_subject where " + (isAllsub ? "" : string.Format(" substr(subcode,1,{0}) in ({1}) and ", ListTop[0].Length, topSubcodes)) + " isdetail=1");
+                            arysql.Add("drop index if exists index_bd_subtmp_subid_tmp");
+                            arysql.Add("create index index_bd_subtmp_subid_tmp on bd_subtmp(subjectid)");
                         }
 
                         var isGetCinFSE = (isAllsub || subids_ast.Length > 0) && _sp.JiCi != "本级";
@@ -373,25 +373,25 @@ namespace MiroLin.LORVALIA
                         StringBuilder sqlkmitmJOIN = new StringBuilder();
                         for (int i = 1; i <= 12; i++)
                         {
-                            ayrsql.Add(string.Format(@"create table temp.kmfse_mx{0}(sid int,fse{0} bigint)", i));
-                            ayrsql.Add(string.Format(@"create table temp.kmfse_fz{0}(sid int,dvid int,clsid int,fse{0} bigint)", i));
-                            if (_sp.year != dateBegin.Year || (_sp.year == dateBegin.Year && i <= dateBegin.Month))
+                            arysql.Add(string.Format(@"create table temp.kmfse_mx{0}(sid int,fse{0} bigint)", i));
+                            arysql.Add(string.Format(@"create table temp.kmfse_fz{0}(sid int,dvid int,clsid int,fse{0} bigint)", i));
+                            if (_sp.year != dateEnd.Year || (_sp.year == dateEnd.Year && i <= dateEnd.Month))
                             {
                                 if (isAllsub || ListTop.Count > 0)
                                 {
-                                    ayrsql.Add(string.Format(@"insert into kmfse_mx{0} select ci.subjectid,sum((case when s.isdebit then debit else credit end)) fse from bd_creditem ci left join bd_subtmp s on ci.subjectid=s.subjectid left join bd_cred c on ci.credid=c.credid left join bd_period p on c.periodid=p.periodid where {2} p.year={1} and p.period={0} group by ci.subjectid ", i, _sp.year, (isAllsub ? "" : "s.subjectid is not null and ")));
-                                    ayrsql.Add(string.Format("drop index if exists index_kmfse_mx{0}_sid_tmp", i));
-                                    ayrsql.Add(string.Format("create index index_kmfse_mx{0}_sid_tmp on kmfse_mx{0}(sid)", i));
+                                    arysql.Add(string.Format(@"insert into kmfse_mx{0} select ci.subjectid,sum((case when s.isdebit then debit else credit end)) fse from bd_creditem ci left join bd_subtmp s on ci.subjectid=s.subjectid left join bd_cred c on ci.credid=c.credid left join bd_period p on c.periodid=p.periodid where {2} p.year={1} and p.period={0} group by ci.subjectid ", i, _sp.year, (isAllsub ? "" : "s.subjectid is not null and ")));
+                                    arysql.Add(string.Format("drop index if exists index_kmfse_mx{0}_sid_tmp", i));
+                                    arysql.Add(string.Format("create index index_kmfse_mx{0}_sid_tmp on kmfse_mx{0}(sid)", i));
                                 }
                                 if (isGetCinFSE)
                                 {
-                                    ayrsql.Add(@"insert into kmfse_fz" + i + @" select ci.subjectid,cc.datavalue,cc.clsid
+                                    arysql.Add(@"insert into kmfse_fz" + i + @" select ci.subjectid,cc.datavalue,cc.clsid
 ,round(sum((case when s.isdebit then debit else credit end)),0) fse from bd_creditem ci 
 left join bd_subject s on ci.subjectid=s.subjectid left join bd_cred c on ci.credid=c.credid
 left join bd_itm_class_tmp cc on ci.itemid=cc.itemid left join bd_period p on c.periodid=p.periodid
 where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subjectid in (" + subids_ast + ") and ") + string.Format(" p.year={1} and p.period={0}", i, _sp.year) + " group by ci.subjectid,cc.clsid,cc.datavalue ;");
-                                    ayrsql.Add(string.Format("drop index if exists index_kmfse_fz{0}_sid_tmp", i));
-                                    ayrsql.Add(string.Format("create index index_kmfse_fz{0}_sid_tmp on kmfse_fz{0}(sid,dvid,clsid)", i));
+                                    arysql.Add(string.Format("drop index if exists index_kmfse_fz{0}_sid_tmp", i));
+                                    arysql.Add(string.Format("create index index_kmfse_fz{0}_sid_tmp on kmfse_fz{0}(sid,dvid,clsid)", i));
 
                                 }
 
@@ -411,20 +411,20 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                         }
                         if (isAllsub || ListTop.Count > 0)
                         {
-                            ayrsql.Add(@"insert into kmfse_mx select s.subjectid,s.subcode,s.isdebit,s.sclevels,s.isdetail" + sqlcolsc + @"  from bd_subject s " + sqlkmitmJOIN + "" + (isAllsub ? "" : string.Format(" where substr(subcode,1,{0}) in ({1}) ", ListTop[0].Length, subjectid)));
+                            arysql.Add(@"insert into kmfse_mx select s.subjectid,s.subcode,s.isdebit,s.sclevels,s.isdetail" + sqlcolsc + @"  from bd_subject s " + sqlkmitmJOIN + "" + (isAllsub ? "" : string.Format(" where substr(subcode,1,{0}) in ({1}) ", ListTop[0].Length, topSubcodes)));
 
-                            ayrsql.AddRange(uptopsql);
+                            arysql.AddRange(uptopsql);
                         }
 
                         if (isGetCinFSE)
                         {
-                            ayrsql.Add(@"create table temp.bd_astItmTmp(subjectid int,dvid int,clsid int);");
-                            ayrsql.Add(@"insert into bd_astItmTmp " + sqlcolsc_j_cs.ToString() + "");
-                            ayrsql.Add(@"insert into kmfse_fz select s.subjectid,s.dvid,s.clsid" + sqlcolsc + @" from bd_astItmTmp s " + sqlcolsc_j + (isAllsub ? "" : " where subjectid in (" + subids + ") "));
-                            ayrsql.AddRange(uptopsqlc);
+                            arysql.Add(@"create table temp.bd_astItmTmp(subjectid int,dvid int,clsid int);");
+                            arysql.Add(@"insert into bd_astItmTmp " + sqlcolsc_j_cs.ToString() + "");
+                            arysql.Add(@"insert into kmfse_fz select s.subjectid,s.dvid,s.clsid" + sqlcolsc + @" from bd_astItmTmp s " + sqlcolsc_j + (isAllsub ? "" : " where subjectid in (" + subids + ") "));
+                            arysql.AddRange(uptopsqlc);
 
                         }
-                        Help_SQLite.ExecuteNonQuery(ayrsql, conn);
+                        Help_SQLite.ExecuteNonQuery(arysql, conn);
 
                         sqlcolsc_j.Clear();
 
@@ -856,9 +856,9 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
             }
 
-            catch (Exception abc)
+            catch (Exception ex)
             {
-                _msg = abc.Message;
+                _msg = ex.Message;
                 return null;
             }
 

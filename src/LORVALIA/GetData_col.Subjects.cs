@@ -96,12 +96,12 @@ namespace MiroLin.LORVALIA
         /// <param name="con"></param>
         /// <param name="b_begin"></param>
         /// <param name="BPeriodID_tmp"></param>
-        /// <param name="EPreiodID_tmp"></param>
+        /// <param name="EPeriodID_tmp"></param>
         /// <param name="_year"></param>
         /// <param name="InitYear_tmp"></param>
         /// <param name="dt_startDate"></param>
         /// <returns></returns>
-        public System.Data.DataTable GetYuErBiao_Detail(System.Data.SQLite.SQLiteConnection con, bool b_begin, int BPeriodID_tmp, int EPreiodID_tmp, int _year, int InitYear_tmp, System.Data.DataTable dt_startDate, string act_subs)
+        public System.Data.DataTable GetYuErBiao_Detail(System.Data.SQLite.SQLiteConnection con, bool b_begin, int BPeriodID_tmp, int EPeriodID_tmp, int _year, int InitYear_tmp, System.Data.DataTable dt_startDate, string act_subs)
         {
             List<string> list_sql = new List<string>();
 
@@ -125,11 +125,11 @@ namespace MiroLin.LORVALIA
 
             if (b_begin)
             {
-                sbSql.Append(" and (periodid between  " + BPeriodID_tmp + " and " + EPreiodID_tmp + " or (periodid%2!=0 and periodid<0) )");
+                sbSql.Append(" and (periodid between  " + BPeriodID_tmp + " and " + EPeriodID_tmp + " or (periodid%2!=0 and periodid<0) )");
             }
             else
             {
-                sbSql.Append(" and (periodid between  " + BPeriodID_tmp + " and " + EPreiodID_tmp + " )");
+                sbSql.Append(" and (periodid between  " + BPeriodID_tmp + " and " + EPeriodID_tmp + " )");
             }
             sbSql.Append(" group by subjectid;");
             list_sql.Add(sbSql.ToString());
@@ -140,11 +140,11 @@ namespace MiroLin.LORVALIA
             sbSql.Append(" create table temp.ysumfs as select subjectid,ifnull(sum(debit),0) ydebit,ifnull(sum(credit),0) ycredit,ifnull(sum(rawdebit),0) yrawdebit,ifnull(sum(rawcredit),0) yrawcredit from bd_creditems where 1=1");
             if (_year == InitYear_tmp)
             {
-                sbSql.Append(" and  (credid%2!=0 or credid>0)  and periodid <=" + EPreiodID_tmp);
+                sbSql.Append(" and  (credid%2!=0 or credid>0)  and periodid <=" + EPeriodID_tmp);
             }
             else
             {
-                sbSql.Append(" and (periodid between " + dt_startDate.Select("year=" + _year + " and period=1")[0]["periodid"] + " and " + EPreiodID_tmp + ") ");
+                sbSql.Append(" and (periodid between " + dt_startDate.Select("year=" + _year + " and period=1")[0]["periodid"] + " and " + EPeriodID_tmp + ") ");
             }
             sbSql.Append(" group by subjectid;");
             list_sql.Add(sbSql.ToString());

@@ -16,7 +16,7 @@ namespace MiroLin.LORVALIA
     public partial class GetData_col
     {
         /// <summary>
-        ///  xxx30 根据科目编码从 系统帐套审定数据表 获取配置科目集合
+        /// 根据科目编码从 系统帐套审定数据表 获取配置科目集合
         /// </summary>
         /// <returns></returns>
         public List<Model_subject> GetActSubs_ofCode_SDB(model_colGetData_Where _sp, out string _msg)
@@ -93,13 +93,13 @@ namespace MiroLin.LORVALIA
                         DataRow[] _rs = _dtSub.Select("name='" + _sp.SubNames[_r].Trim().Replace("'", "") + "'");
                         foreach (DataRow pr in _rs)
                         {
-                            Model_subject by = new Model_subject
+                            Model_subject _dsub = new Model_subject
                             {
                                 Subjectid = pr.Field<long>("subid"),
                                 SubName = pr.Field<string>("name"),
                                 Subcode = pr.Field<string>("code")
                             };
-                            _sp.list_DSub.Add(by);
+                            _sp.list_DSub.Add(_dsub);
                         }
                     }
                     if (_sp.list_DSub == null || _sp.list_DSub.Count == 0)
@@ -347,14 +347,14 @@ namespace MiroLin.LORVALIA
         {
             try
             {
-                bool done = true;
-                while (done)
+                bool refreshing = true;
+                while (refreshing)
                 {
                     Thread.Sleep(500);
                     object scalar = Help_SQLite.ExecuteScalar("select SDB_Refresh_State from Pro_auditProject ", _con);
                     if (scalar.ToString() == "0")
                     {
-                        done = false;
+                        refreshing = false;
                     }
                 }
             }

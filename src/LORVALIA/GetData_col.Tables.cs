@@ -501,9 +501,9 @@ namespace MiroLin.LORVALIA
                 string sqlText = "select ";
                 for (int i = 0; i < _sp.ColNames.Length; i++)
                 {
-                    var astname = list_col_XZHHuiZonBiao.Where(t => t.Name == _sp.ColNames[i]).Select(t => t.EName).ToArray();
-                    if (astname.Length > 0)
-                        sqlText = sqlText + astname[0] + " Col" + i + ",";
+                    var aryEName = list_col_XZHHuiZonBiao.Where(t => t.Name == _sp.ColNames[i]).Select(t => t.EName).ToArray();
+                    if (aryEName.Length > 0)
+                        sqlText = sqlText + aryEName[0] + " Col" + i + ",";
                     else
                         sqlText = sqlText + "null nullCol" + i + ",";
                 }
