@@ -436,7 +436,7 @@ and a.id=b.WorkpaperID";
             catch { }
 
             sql = "select value from sys_params where key='AdjustNum'";
-            string adjustNumValue = DbHelper.GetDbScalar(@"select value from sys_params where key='AdjustNum'",
+            string adjustNumValue = DbHelper.GetDbScalar(sql,
                 RibbonMiroLin.dbPathServer);
             int adjustNum = adjustNumValue == "" ? 0 : Convert.ToInt32(adjustNumValue);
             adjustNum = (adjustNum == 0) ? 20 : adjustNum;
