@@ -543,7 +543,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                 {
 
-                    var blnhassuv_b = true;
+                    var blnAllZero_b = true;
 
                     //如果不是全部科目，那么要对比科目设置的下级科目
 
@@ -588,7 +588,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                             {
                                 r[i] = rowA[i];
                             }
-                            if (blnNotNullData && blnhassuv_b != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
+                            if (blnNotNullData && blnAllZero_b != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
 
                             {
 
@@ -596,7 +596,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                 {
 
-                                    blnhassuv_b = false;
+                                    blnAllZero_b = false;
 
                                 }
 
@@ -604,14 +604,14 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                         }
 
-                        if (blnNotNullData == false || blnhassuv_b == false)
+                        if (blnNotNullData == false || blnAllZero_b == false)
 
                             dt2.Rows.Add(r);
 
                     }
                     else
                     {
-                        blnhassuv_b = false;
+                        blnAllZero_b = false;
                     }
 
 
@@ -621,7 +621,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                     bool blnNoAst;
                     if (blnAllSub == false)
                     {
-                        if (blnNotNullData == false || blnhassuv_b == false)
+                        if (blnNotNullData == false || blnAllZero_b == false)
                             blnNoAst = (from sh in _sp.list_SelSub_ast where sh.Subjectid.ToString() == rowA["subid"].ToString() select sh).Count() == 0;
                         else
                             blnNoAst = true;
@@ -635,7 +635,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                     {
                         foreach (DataRow rowAst in ds.Tables[1].Select("subid=" + rowA["subid"]))
                         {
-                            var blnhassuv_ast = true;
+                            var blnAllZero_ast = true;
 
 
 
@@ -705,7 +705,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                 }
 
-                                if (blnNotNullData && blnhassuv_ast != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
+                                if (blnNotNullData && blnAllZero_ast != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
 
                                 {
 
@@ -713,7 +713,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                     {
 
-                                        blnhassuv_ast = false;
+                                        blnAllZero_ast = false;
 
                                     }
 
@@ -721,7 +721,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                             }
 
-                            if (blnNotNullData == false || blnhassuv_ast == false)
+                            if (blnNotNullData == false || blnAllZero_ast == false)
 
                                 dt2.Rows.Add(r);
 
@@ -737,7 +737,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
                         foreach (DataRow rowTz in ds.Tables[2].Select("subid=" + rowA["subid"]))
 
                         {
-                            var blnhassuv_tz = true;
+                            var blnAllZero_tz = true;
 
 
 
@@ -822,7 +822,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                 }
 
-                                if (blnNotNullData && blnhassuv_tz != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
+                                if (blnNotNullData && blnAllZero_tz != false && _sp.ColNames[i] != "科目编号" && _sp.ColNames[i] != "方向" && _sp.ColNames[i] != "科目名称" && !_sp.ColNames[i].Contains("关联方") && _sp.ColNames[i] != "上级科目")
 
                                 {
 
@@ -830,7 +830,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                                     {
 
-                                        blnhassuv_tz = false;
+                                        blnAllZero_tz = false;
 
                                     }
 
@@ -838,7 +838,7 @@ where  cc.itemid is not null and ci.isitem=1 and " + (isAllsub ? "" : " ci.subje
 
                             }
 
-                            if (blnNotNullData == false || blnhassuv_tz == false)
+                            if (blnNotNullData == false || blnAllZero_tz == false)
 
                                 dt2.Rows.Add(r);
 
